@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+namespace Models
+{
+    public class MyTeamJourney
+    {
+        #region getter and setter
+        public ResponseStatus Response { set; get; }
+
+        public List<LEOSide> Left { set; get; }
+
+        public List<LEOSide> Right { set; get; }
+
+        public string LeftCount { set; get; }
+
+        public string RightCount { set; get; }
+        #endregion
+    }
+}

@@ -1,0 +1,23 @@
+using Data;
+using VelreRex.Helpers;
+using Models;
+using Xamarin.Forms;
+
+using SQLite;
+using Plugin.Settings;
+
+namespace Data
+{
+    public class VelreRexDB
+    {
+
+
+        SQLiteConnection database;
+        public VelreRexDB()
+        {
+
+        }
+    }
+
+
+}

@@ -1,0 +1,7 @@
+namespace VelreRex
+{
+    public interface IAndroidDeviceType
+    {
+      int GetDeviceTypeID();
+    }
+}

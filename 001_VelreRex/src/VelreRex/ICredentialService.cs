@@ -1,0 +1,7 @@
+namespace VelreRex
+{
+	public interface ICredentialService
+	{
+		string GetUniqueID (string deviceId);
+	}
+}

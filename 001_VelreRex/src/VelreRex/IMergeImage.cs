@@ -1,0 +1,8 @@
+namespace VelreRex
+{
+    public interface IMergeImage
+    {
+        string NewImagePath(string FilePath);
+		void SetImageName(string ImageName);
+    }
+}

@@ -1,0 +1,7 @@
+namespace VelreRex.Interfaces
+{
+    public interface IOpenBrarevelNewsApp
+    {
+        void OpenVelreRex();
+    }
+}

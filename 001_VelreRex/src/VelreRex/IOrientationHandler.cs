@@ -1,0 +1,8 @@
+namespace VelreRex
+{
+	public interface IOrientationHandler
+	{
+		void ForceLandscape();
+		void ForcePortrait();
+	}
+}

@@ -1,0 +1,11 @@
+namespace VelreRex
+{
+    public interface IPhotoPicker
+    {
+        byte[] GetImage();
+
+        byte[] SaveImage(string Path);
+
+		byte[] ImageSize(string Path);
+    }
+}

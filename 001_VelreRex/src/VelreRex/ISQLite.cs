@@ -1,0 +1,11 @@
+using SQLite;
+
+namespace VelreRex
+{
+    public interface ISQLite
+    {
+        SQLiteConnection GetConnection();
+        string GetZipDBPath();
+        byte[] GetFileStream();
+    }
+}

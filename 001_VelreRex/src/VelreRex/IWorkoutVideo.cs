@@ -1,0 +1,7 @@
+namespace VelreRex
+{
+    public interface IWorkoutVideo
+    {
+        void Play(string url);
+    }
+}

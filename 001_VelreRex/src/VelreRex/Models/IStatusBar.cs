@@ -1,0 +1,9 @@
+namespace Models
+{
+	public interface IStatusBar
+	{
+		void HideStatusBar();
+
+		void ShowStatusBar();
+	}
+}

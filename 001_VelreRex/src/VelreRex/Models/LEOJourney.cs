@@ -1,0 +1,23 @@
+namespace Models
+{
+	public class LEOJourney
+	{
+		private ResponseStatus response;
+
+		private LEOParent parent;
+
+		public ResponseStatus Response
+		{
+			set
+			{
+			}
+		}
+
+		public LEOParent Parent
+		{
+			set
+			{
+			}
+		}
+	}
+}

@@ -1,0 +1,178 @@
+namespace Models
+{
+    public class UserInfo
+    {
+        #region Private Fields
+
+        private int id;
+        private int loggedIn;
+        private int verified;
+        private int deviceTypeId;
+        private int dontShowWelcome;
+        private int canSendLog;
+        private int isContactSynced;
+        private string userName;
+        private string deviceID;
+        private string deviceToken;
+        private string tokenID;
+        private string currLang;
+        private string password;
+        private string customerId;
+        private string firstName;
+        private string lastName;
+        private string email;
+        private string countryCode;
+        private string countryName;
+        private string countryID;
+        private string mobileNumber;
+        private string giftCode;
+        private string deviceModel;
+        private string deviceName;
+        private string systemName;
+        private string invitedBy;
+        private string syncCountryCode;
+        private string syncCountryID;
+        private string profilePic;
+        private string frameName;
+        private string updatedAt;
+        #endregion
+
+        #region Constructors
+
+        public UserInfo() { }
+
+        #endregion
+
+        #region Public Properties
+
+        [SQLite.PrimaryKey, SQLite.AutoIncrement]
+        public int ID
+        {
+            set { id = value; }
+        }
+
+        public int LoggedIn
+        {
+            set { loggedIn = value; }
+        }
+        public int Verified
+        {
+            set { verified = value; }
+        }
+        public int DeviceTypeId
+        {
+            set { deviceTypeId = value; }
+        }
+        public int DontShowWelcome
+        {
+            set { dontShowWelcome = value; }
+        }
+        public int CanSendLog
+        {
+            set { canSendLog = value; }
+        }
+        public int IsContactSynced
+        {
+            set { isContactSynced = value; }
+        }
+        public string UserName
+        {
+            set { userName = value; }
+        }
+        public string DeviceID
+        {
+            set { deviceID = value; }
+        }
+        public string DeviceToken
+        {
+            set { deviceToken = value; }
+        }
+        public string TokenID
+        {
+            set { tokenID = value; }
+        }
+        public string CurrLang
+        {
+            set { currLang = value; }
+        }
+        public string Password
+        {
+            set { password = value; }
+        }
+        public string CustomerId
+        {
+            set { customerId = value; }
+        }
+        public string FirstName
+        {
+            set { firstName = value; }
+        }
+        public string LastName
+        {
+            set { lastName = value; }
+        }
+        public string Email
+        {
+            set { email = value; }
+        }
+        public string CountryCode
+        {
+            set { countryCode = value; }
+        }
+        public string CountryName
+        {
+            set { countryName = value; }
+        }
+        public string CountryID
+        {
+            set { countryID = value; }
+        }
+        public string MobileNumber
+        {
+            set { mobileNumber = value; }
+        }
+        public string GiftCode
+        {
+            set { giftCode = value; }
+        }
+        public string DeviceModel
+        {
+            set { deviceModel = value; }
+        }
+        public string DeviceName
+        {
+            set { deviceName = value; }
+        }
+        public string SystemName
+        {
+            set { systemName = value; }
+        }
+
+        public string InvitedBy
+        {
+            set { invitedBy = value; }
+        }
+        public string SyncCountryCode
+        {
+            set { syncCountryCode = value; }
+        }
+        public string SyncCountryID
+        {
+            set { syncCountryID = value; }
+        }
+        public string ProfilePic
+        {
+            set { profilePic = value; }
+        }
+        public string FrameName
+        {
+            set { frameName = value; }
+        }
+        public string UpdatedAt
+        {
+            set { updatedAt = value; }
+        }
+
+        #endregion
+    }
+}
