@@ -35,6 +35,8 @@ namespace Models
         public string Error { set; get; }
         public string ErrorCode { set; get; }
         public string URL { set; get; }
+        public bool isUserExist { set; get; }
+        public Data49 data49 { set; get; }
         #endregion
     }
 }

@@ -13,6 +13,8 @@ namespace Models
         public string LeftCount { set; get; }
 
         public string RightCount { set; get; }
+
+        public List<string> referrals { set; get; }
         #endregion
     }
 }

@@ -7,6 +7,7 @@ namespace VelreRex.Messages
         {
             set { _message = value; }
         }
+        public string assessment_id { get; set; }
         public CancelledMessage()
         {
 
@@ -81,8 +82,11 @@ namespace VelreRex.Messages
 
         public string FilePath
         {
+            get { return _filePath; }
             set { _filePath = value; }
         }
+
+        public string item_id { get; set; }
 
         private string _userName;
 

@@ -1,5 +1,4 @@
 using Data;
-using VelreRex.Helpers;
 using Models;
 using Xamarin.Forms;
 

@@ -285,38 +285,38 @@ namespace VelreRex
                 {
                     Database.Insert(new Setting {
                         Key = "first_name",
-                        Value = _user.first_name == "null" ? "" : _user.first_name
+                        Value = _user.FirstName == "null" ? "" : _user.FirstName
                     });
                     Database.Insert(new Setting
                     {
                         Key = "email",
-                        Value = _user.email == "null" ? "" : _user.email
+                        Value = _user.Email == "null" ? "" : _user.Email
                     });
                     Database.Insert(new Setting
                     {
                         Key = "profile_pic",
-                        Value = _user.user_image_url == "null" ? "" : _user.user_image_url
+                        Value = _user.ProfilePic == "null" ? "" : _user.ProfilePic
                     });
                     Database.Insert(new Setting
                     {
                         Key = "system_lang",
-                        Value = _user.system_lang == "null" ? "" : _user.system_lang
+                        Value = _user.CurrLang == "null" ? "" : _user.CurrLang
                     });
                 }
                 else
                 {
-                    firstName.Value = _user.first_name == "null" ? "" : _user.first_name;
+                    firstName.Value = _user.FirstName == "null" ? "" : _user.FirstName;
                     Database.Update(firstName);
                     var email = Database.Table<Setting>().FirstOrDefault(s => s.Key == "email");
                     if (email != null)
                     {
-                        email.Value = _user.email == "null" ? "" : _user.email;
+                        email.Value = _user.Email == "null" ? "" : _user.Email;
                         Database.Update(email);
                     }
                     var profilePic = Database.Table<Setting>().FirstOrDefault(s => s.Key == "profile_pic");
                     if (profilePic != null)
                     {
-                        string avater = _user.user_image_url == "null" ? "" : _user.user_image_url;
+                        string avater = _user.ProfilePic == "null" ? "" : _user.ProfilePic;
 
                         if (profilePic.Value != avater)
                         {
@@ -328,7 +328,7 @@ namespace VelreRex
                     var systemLang = Database.Table<Setting>().FirstOrDefault(s => s.Key == "system_lang");
                     if (systemLang != null)
                     {
-                        systemLang.Value = _user.system_lang == "null" ? "" : _user.system_lang;
+                        systemLang.Value = _user.CurrLang == "null" ? "" : _user.CurrLang;
                         Database.Update(systemLang);
                     }
                 }
@@ -345,6 +345,13 @@ namespace VelreRex
         private bool IsVersionUpdated = false;
         public static List<string> downloadItem = new List<string>();
         public static List<string> inCompDownloadItem = new List<string>();
+        public static bool isLoading;
+        public static bool requiredContact;
+        public static class xamavrin
+        {
+            public const string Error = "Error";
+            public const string PlanPotentialTitle = "Plan Potential";
+        }
 		public App()
 		{
 			InitializeComponent();
@@ -353,7 +360,7 @@ namespace VelreRex
                 var user = Database.Table<Setting>().Where(s => s.Key == "profile_pic").FirstOrDefault();
                 if (user != null && user.Value == GlobalConstants.Resourceurl + message.item_id)
                 {
-                    DependencyService.Get<ILocationService>().SetUserImage(message.file_path);
+                    DependencyService.Get<ILocationService>().SetUserImage(message.FilePath);
                 }
                 downloadItem.Remove(message.item_id);
             });
@@ -423,7 +430,7 @@ namespace VelreRex
             {
                 if (database == null)
                 {
-                    database = DependencyService.Get<ISqliteService>().GetConnection();
+                    database = DependencyService.Get<ISQLite>().GetConnection();
                     if (_bar_background != null)
                         App.BarBackgroundColor = _bar_background;
                     if(_userAccessToken!=null)
@@ -465,7 +472,21 @@ namespace VelreRex
             var culture = code == "en-TE" ? GlobalConstants.En :  GlobalConstants.Ar ;
             DependencyService.Get<ILocationService>().SetLanguage(culture);
             GlobalConstants.SetCulture(code);
-            Xamarin.Forms.DependencyService.Get<ILocaleService>().SetLocale(code);
+            Xamarin.Forms.DependencyService.Get<ILocalize>().SetLocale(new(code));
+        }
+
+        public static void showToast(string message)
+        {
+            DependencyService.Get<IHud>().ShowToast(message);
+        }
+
+        private bool SetVersionControl()
+        {
+            var version = Database.Table<Setting>().FirstOrDefault(s => s.Key == "app_version");
+            if (version != null && version.Value == _version)
+                return false;
+            Database.InsertOrReplace(new Setting { Key = "app_version", Value = _version });
+            return true;
         }
 
         private void SendCancelMessage(CancelledMessage message)

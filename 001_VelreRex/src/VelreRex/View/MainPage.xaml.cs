@@ -5,7 +5,6 @@ namespace VelreRex
     using Models;
     using Messages;
     using Functions;
-    using Tasks;
     using Xamarin.Forms;
     using Newtonsoft.Json;
     using ViewModels;
@@ -19,6 +18,7 @@ namespace VelreRex
         public MainPage()
         {
             this.InitializeComponent();
+            this.menu.ListView.ItemTapped += this.OnMenuItemTapped;
         }
 
         private async void NavigateTo(MenuPageItem menu)

@@ -29,8 +29,10 @@ namespace Models
         }
         public string Message
         {
+            get { return message; }
             set { message = value; }
         }
+        public object return_result { get; set; }
         #endregion
     }
 

@@ -93,6 +93,7 @@ namespace Models
         }
         public string CurrLang
         {
+            get { return currLang; }
             set { currLang = value; }
         }
         public string Password
@@ -105,6 +106,7 @@ namespace Models
         }
         public string FirstName
         {
+            get { return firstName; }
             set { firstName = value; }
         }
         public string LastName
@@ -113,6 +115,7 @@ namespace Models
         }
         public string Email
         {
+            get { return email; }
             set { email = value; }
         }
         public string CountryCode
@@ -129,6 +132,7 @@ namespace Models
         }
         public string MobileNumber
         {
+            get { return mobileNumber; }
             set { mobileNumber = value; }
         }
         public string GiftCode
@@ -162,6 +166,7 @@ namespace Models
         }
         public string ProfilePic
         {
+            get { return profilePic; }
             set { profilePic = value; }
         }
         public string FrameName

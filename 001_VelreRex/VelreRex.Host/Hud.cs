@@ -1,0 +1,18 @@
+using System;
+using Models;
+using Xamarin.Forms;
+
+[assembly: Dependency(typeof(VelreRex.Host.Hud))]
+namespace VelreRex.Host
+{
+    public class Hud : IHud
+    {
+        public void Show() => Console.WriteLine("[hud] ...");
+
+        public void Show(string message) => Console.WriteLine("[hud] " + message);
+
+        public void ShowToast(string message) => Console.WriteLine("[toast] " + message);
+
+        public void Dismiss() { }
+    }
+}

@@ -1,0 +1,24 @@
+using System.IO;
+using Models;
+using SQLite;
+using Xamarin.Forms;
+
+[assembly: Dependency(typeof(VelreRex.Host.SQLiteDesktop))]
+namespace VelreRex.Host
+{
+    public class SQLiteDesktop : ISQLite
+    {
+        public SQLiteConnection GetConnection()
+        {
+            var connection = new SQLiteConnection(GetZipDBPath());
+            connection.CreateTable<Setting>();
+            connection.CreateTable<ResourceFile>();
+            connection.CreateTable<UserInfo>();
+            return connection;
+        }
+
+        public string GetZipDBPath() => Path.Combine(Startup.DataFolder, "VelreRex.db3");
+
+        public byte[] GetFileStream() => File.ReadAllBytes(GetZipDBPath());
+    }
+}

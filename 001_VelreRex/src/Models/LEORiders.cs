@@ -1,0 +1,7 @@
+namespace Models
+{
+    public class LEORiders
+    {
+        public string message { set; get; }
+    }
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Models;
+using Newtonsoft.Json;
+
+namespace VelreRex.API
+{
+    public static class LeoDB
+    {
+        public static Task availablePlans(string json)
+        {
+            App.Database.CreateTable<AvailablePlan>();
+            App.Database.DeleteAll<AvailablePlan>();
+            App.Database.InsertAll(JsonConvert.DeserializeObject<List<AvailablePlan>>(json));
+            return Task.CompletedTask;
+        }
+
+        public static Task<UserInfo> getProfileInfo()
+        {
+            return Task.FromResult(App.Database.Table<UserInfo>().FirstOrDefault());
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System.Threading.Tasks;
+using Models;
+using Newtonsoft.Json;
+using Plugin.DeviceInfo;
+using Xamarin.Forms;
+
+namespace VelreRex.API
+{
+    public static class webServices
+    {
+        public static async Task<object> getProductAsync()
+        {
+            return await ServerRequest.Get<LEOProducts>("ai_get_products");
+        }
+
+        public static Task<LEORiders> getRidersList()
+        {
+            return ServerRequest.Get<LEORiders>("ai_get_riders");
+        }
+
+        public static Task<LEOJourney> getJourneyInfo(int pgid)
+        {
+            return ServerRequest.Get<LEOJourney>("ai_get_journey_info", pgid.ToString());
+        }
+
+        public static Task<MyTeamJourney> getTeamJourneyInfo(string pgid)
+        {
+            return ServerRequest.Get<MyTeamJourney>("ai_get_team_journey", pgid);
+        }
+
+        public static async Task postDeviceInfo()
+        {
+            await ServerRequest.Send("ai_post_device_info", new { device_id = CrossDeviceInfo.Current.Id, platform = Device.RuntimePlatform });
+        }
+
+        public static async Task<UserInfo> getUserProfile()
+        {
+            var response = await ServerRequest.Send("ai_profile");
+            if (!response.IsSuccessStatusCode)
+                return null;
+            var user = JsonConvert.DeserializeObject<UserInfo>(await response.Content.ReadAsStringAsync());
+            App.Database.DeleteAll<UserInfo>();
+            App.Database.Insert(user);
+            return user;
+        }
+    }
+}

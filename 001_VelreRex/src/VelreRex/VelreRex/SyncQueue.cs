@@ -1,0 +1,13 @@
+using Models;
+
+namespace VelreRex
+{
+    public static class SyncQueue
+    {
+        public static void SendBackup(CancelStatus status)
+        {
+            App.Database.CreateTable<CancelStatus>();
+            App.Database.Insert(status);
+        }
+    }
+}

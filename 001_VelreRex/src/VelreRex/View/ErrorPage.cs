@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class ErrorPage : ContentPage
+    {
+        public ErrorPage()
+        {
+            this.Title = "Error";
+        }
+    }
+}

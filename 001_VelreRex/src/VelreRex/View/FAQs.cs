@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class FAQs : ContentPage
+    {
+        public FAQs()
+        {
+            this.Title = "FAQs";
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class Identity : ContentPage
+    {
+        public Identity()
+        {
+            this.Title = "Identity";
+        }
+    }
+}

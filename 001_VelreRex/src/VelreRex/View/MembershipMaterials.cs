@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class MembershipMaterials : ContentPage
+    {
+        public MembershipMaterials()
+        {
+            this.Title = "Membership Materials";
+        }
+    }
+}

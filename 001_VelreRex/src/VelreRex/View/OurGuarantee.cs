@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class OurGuarantee : ContentPage
+    {
+        public OurGuarantee()
+        {
+            this.Title = "Our Guarantee";
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class RewardsAndPerks : ContentPage
+    {
+        public RewardsAndPerks()
+        {
+            this.Title = "Rewards And Perks";
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class SplashPage : ContentPage
+    {
+        public SplashPage()
+        {
+            this.Title = "Splash";
+        }
+    }
+}

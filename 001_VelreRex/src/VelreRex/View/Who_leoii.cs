@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class Who_leoii : ContentPage
+    {
+        public Who_leoii()
+        {
+            this.Title = "Who Leo";
+        }
+    }
+}

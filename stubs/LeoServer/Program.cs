@@ -1,0 +1,78 @@
+// Stands in for the app's web server: one route per service call of the app, answered from data.json, changes kept in memory.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Hosting;
+using Microsoft.Extensions.Logging;
+
+namespace LeoServer;
+
+public static class Server
+{
+    public static WebApplication Start(string url)
+    {
+        var data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")));
+        var builder = WebApplication.CreateBuilder();
+        builder.WebHost.UseUrls(url);
+        builder.Logging.ClearProviders();
+        var app = builder.Build();
+
+        void Map(string method, string route, Func<JsonNode, HttpContext, JsonNode, IResult> answer) =>
+            app.MapMethods(route, new[] { method }, async (HttpContext http, string mobile, string token) =>
+            {
+                var body = method == "POST" ? await JsonNode.ParseAsync(http.Request.Body) : null;
+                lock (data)
+                {
+                    var user = data["users"].AsArray().FirstOrDefault(u => (string)u["mobile"] == mobile && (string)u["token"] == token);
+                    return user == null ? Results.Json(new { message = "Invalid mobile number or token." }, statusCode: 401) : answer(user, http, body);
+                }
+            });
+        JsonNode Of(string key, JsonNode user) => data[key][(string)user["mobile"]];
+        JsonNode Arg(string key, HttpContext http) => data[key][(string)http.Request.RouteValues["pgid"]];
+        IResult Found(JsonNode node) => node == null ? Results.Json(new { message = "Not found." }, statusCode: 404) : Results.Json(node);
+        IResult Claims(JsonNode user, string key) => (bool)user["claim_blocked"]
+            ? Results.Json(new { message = "Claims are not available for this account." }, statusCode: 611)
+            : Results.Json(new { return_result = Of(key, user) });
+
+        Map("GET", "/ai_get_products/{mobile}/{token}", (user, http, body) => Results.Json(Of("products", user) ?? new JsonObject { ["isUserExist"] = false }));
+        Map("GET", "/ai_get_riders/{mobile}/{token}", (user, http, body) => Results.Json(new { message = Of("riders", user).AsArray().Count == 0 ? "Error" : "OK", riders = Of("riders", user) }));
+        Map("GET", "/ai_get_journey_info/{mobile}/{token}/{pgid}", (user, http, body) => Found(Arg("journeys", http)));
+        Map("GET", "/ai_get_team_journey/{mobile}/{token}/{pgid}", (user, http, body) => Found(Arg("team_journeys", http)));
+        Map("POST", "/ai_post_device_info/{mobile}/{token}", (user, http, body) =>
+        {
+            if (body?["device_id"] == null)
+                return Results.Json(new { message = "No device id." }, statusCode: 400);
+            user["device"] = body;
+            return Results.Json(new { message = "OK" });
+        });
+        Map("GET", "/ai_profile/{mobile}/{token}", (user, http, body) => Results.Json(new
+        {
+            MobileNumber = user["mobile"],
+            FirstName = user["first_name"],
+            LastName = user["last_name"],
+            Email = user["email"],
+            ProfilePic = user["profile_pic"],
+            CurrLang = user["system_lang"]
+        }));
+        Map("GET", "/ai_available_plans/{mobile}/{token}", (user, http, body) => Results.Json(new { status = "OK", return_result = data["plans"] }));
+        Map("GET", "/ai_life_journey_detail_with_referrals/{mobile}/{token}", (user, http, body) =>
+        {
+            var team = data["team_journeys"][Of("products", user)["data49"]["my_team_pgid"].ToString()];
+            return Results.Json(new { status = "OK", message = team["referrals"].AsArray().Count == 0 ? "You have no referrals yet." : "OK", return_result = team });
+        });
+        Map("GET", "/ai_get_available_riders_claims/{mobile}/{token}", (user, http, body) => Claims(user, "riders"));
+        Map("GET", "/ai_get_claim_status/{mobile}/{token}", (user, http, body) => Claims(user, "claims"));
+        Map("GET", "/ai_get_notifications/{mobile}/{token}", (user, http, body) => Results.Json(Of("notifications", user) ?? new JsonArray()));
+        Map("GET", "/ai_get_user_notifications/{mobile}/{token}", (user, http, body) => Results.Json(Of("user_notifications", user) ?? new JsonArray()));
+        Map("POST", "/ai_update_notification/{mobile}/{token}", (user, http, body) => Results.Json(new { message = "OK" }));
+
+        app.Start();
+        return app;
+    }
+
+    public static void Main() => Start(Environment.GetEnvironmentVariable("VELREREX_SERVER") ?? "http://127.0.0.1:5080/").WaitForShutdown();
+}

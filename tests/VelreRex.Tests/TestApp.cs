@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Xamarin.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace VelreRex.Tests
+{
+    // The run's LeoServer (in-process, on a free loopback port) and the head's start-up, as the program starts them.
+    public static class TestApp
+    {
+        public static readonly string Server;
+
+        static TestApp()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Server = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+            listener.Stop();
+            Environment.SetEnvironmentVariable("VELREREX_SERVER", Server);
+            Environment.SetEnvironmentVariable("VELREREX_DATA", Directory.CreateTempSubdirectory("velrerex").FullName);
+            LeoServer.Server.Start(Server);
+            Host.Startup.Init();
+        }
+
+        // Starts the app as Program.Main does, on the given platform.
+        public static App Start(string platform = "Android")
+        {
+            Device.RuntimePlatform = platform;
+            return UiLoop.Run(() => new App());
+        }
+
+        // Runs console-screen commands, answering dialogs from the given lines; returns what the screen printed.
+        public static string Do(string answers, params string[] commands)
+        {
+            var output = new StringWriter();
+            Console.SetOut(output);
+            Console.SetIn(new StringReader(answers));
+            foreach (var command in commands)
+                ConsoleScreen.Execute(command);
+            return output.ToString();
+        }
+    }
+}
