@@ -11,6 +11,8 @@ namespace VelreRex.Host
 
         public void Show(string message) => Console.WriteLine("[hud] " + message);
 
+        public void Show(string title, string message, MaskType maskType) => Console.WriteLine("[hud] " + message);
+
         public void ShowToast(string message) => Console.WriteLine("[toast] " + message);
 
         public void Dismiss() { }

@@ -14,6 +14,10 @@ namespace VelreRex.Host
             connection.CreateTable<Setting>();
             connection.CreateTable<ResourceFile>();
             connection.CreateTable<UserInfo>();
+            connection.CreateTable<UserContacts>();
+            connection.CreateTable<UserSchedules>();
+            connection.CreateTable<AvailablePlan>();
+            connection.CreateTable<CancelStatus>();
             return connection;
         }
 

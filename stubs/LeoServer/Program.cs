@@ -56,7 +56,9 @@ public static class Server
             LastName = user["last_name"],
             Email = user["email"],
             ProfilePic = user["profile_pic"],
-            CurrLang = user["system_lang"]
+            CurrLang = user["system_lang"],
+            UserName = user["user_name"],
+            TokenID = user["token"]
         }));
         Map("GET", "/ai_available_plans/{mobile}/{token}", (user, http, body) => Results.Json(new { status = "OK", return_result = data["plans"] }));
         Map("GET", "/ai_life_journey_detail_with_referrals/{mobile}/{token}", (user, http, body) =>
@@ -69,6 +71,38 @@ public static class Server
         Map("GET", "/ai_get_notifications/{mobile}/{token}", (user, http, body) => Results.Json(Of("notifications", user) ?? new JsonArray()));
         Map("GET", "/ai_get_user_notifications/{mobile}/{token}", (user, http, body) => Results.Json(Of("user_notifications", user) ?? new JsonArray()));
         Map("POST", "/ai_update_notification/{mobile}/{token}", (user, http, body) => Results.Json(new { message = "OK" }));
+
+        Map("GET", "/ai_get_my_team_journey/{mobile}/{token}", (user, http, body) => Found(Of("my_team_journeys", user)));
+        Map("GET", "/ai_get_leo_side/{mobile}/{token}/{side}/{level}", (user, http, body) => Found(data["leo_sides"][(string)http.Request.RouteValues["side"]]?[(string)http.Request.RouteValues["level"]]));
+
+        Map("GET", "/ai_get_cancel_status/{mobile}/{token}/{pgid}", (user, http, body) => Found(Arg("cancel_status", http)));
+        app.MapGet("/resources/{id}", (string id) => data["resources"][id] == null ? Results.NotFound() : Results.Bytes(Convert.FromBase64String((string)data["resources"][id]), "image/png"));
+        JsonNode Contact(JsonNode user, JsonNode body) => Of("contacts", user).AsArray().FirstOrDefault(c => (int)c["contact_id"] == (int)body["contact_id"]);
+        Map("POST", "/ai_move_all_contacts/{mobile}/{token}", (user, http, body) =>
+        {
+            foreach (var contact in Of("contacts", user).AsArray())
+                contact["is_skipped"] = (bool)body["is_skipped"];
+            return Results.Json(new { message = "OK" });
+        });
+        Map("POST", "/ai_delete_rejected_contact/{mobile}/{token}", (user, http, body) =>
+        {
+            var contact = Contact(user, body);
+            if (contact == null)
+                return Results.Json(new { message = "Contact not found." }, statusCode: 404);
+            contact["is_skipped"] = false;
+            return Results.Json(new { message = "OK" });
+        });
+        Map("POST", "/ai_change_contact_status/{mobile}/{token}", (user, http, body) =>
+        {
+            var contact = Contact(user, body);
+            if ((string)body["access_token"] != (string)user["token"])
+                return Results.Json(new { message = "Invalid access token." }, statusCode: 401);
+            if (contact == null)
+                return Results.Json(new { message = "Contact not found." }, statusCode: 404);
+            contact["status"] = (int)body["status"];
+            contact["retry_count"] = (int)body["retry_count"];
+            return Results.Json(new { message = "OK" });
+        });
 
         app.Start();
         return app;

@@ -15,6 +15,10 @@ namespace Models
         public string RightCount { set; get; }
 
         public List<string> referrals { set; get; }
+
+        public MyLEOSide MyLEOSide { set; get; }
+
+        public TeamJourneyData data { set; get; }
         #endregion
     }
 }

@@ -9,7 +9,6 @@ namespace VelreRex.API
     {
         public static Task availablePlans(string json)
         {
-            App.Database.CreateTable<AvailablePlan>();
             App.Database.DeleteAll<AvailablePlan>();
             App.Database.InsertAll(JsonConvert.DeserializeObject<List<AvailablePlan>>(json));
             return Task.CompletedTask;

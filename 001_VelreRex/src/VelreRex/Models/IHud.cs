@@ -6,6 +6,7 @@ namespace Models
     {
         void Show();
         void Show(String message);
+        void Show(string title, string message, MaskType maskType);
         void ShowToast(string message);
         void Dismiss();
     }

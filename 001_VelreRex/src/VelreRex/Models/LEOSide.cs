@@ -298,5 +298,21 @@ namespace Models
 			{
 			}
 		}
+
+		public decimal AGV { get; set; }
+
+		public int Side { get; set; }
+
+		public int Level { get; set; }
+
+		public string LEOSideId { get; set; }
+
+		public string BusinessModel { get; set; }
+
+		public int INVITE { get; set; }
+
+		public double Commission { get; set; }
+
+		public string BusinessTitle { get; set; }
 	}
 }

@@ -449,8 +449,8 @@ namespace VelreRex
             var user = App.Database.Table<Setting>().Where(s => s.Key == "profile_pic").FirstOrDefault();
             if (user == null)
                 return;
-            var fileId = user.Value;
-            var resourceUrl = GlobalConstants.Resourceurl + user.Value;
+            var fileId = user.Value.Replace(GlobalConstants.Resourceurl, "");
+            var resourceUrl = GlobalConstants.Resourceurl + fileId;
             var resource = App.Database.Table<ResourceFile>().Where(r => r.FileId == fileId
             && r.ResourceUrl == resourceUrl).FirstOrDefault();
             if (resource == null)

@@ -1,6 +1,10 @@
 using System;
 using System.Globalization;
+using System.IO;
+using System.Net.Http;
 using Models;
+using VelreRex.Messages;
+using Xamarin.Forms;
 
 namespace VelreRex
 {
@@ -12,6 +16,7 @@ namespace VelreRex
         public const string En = "en";
         public const string Ar = "ar";
         public const string SMSSENTMESG = "All your invitations have been sent.";
+        static readonly HttpClient client = new HttpClient();
 
         public static string ServerUrl
         {
@@ -33,7 +38,16 @@ namespace VelreRex
 
         public static void DownloadFile(ResourceFile file, out bool processed)
         {
-            processed = false;
+            var response = client.GetAsync(Resourceurl + file.FileId).Result;
+            processed = response.IsSuccessStatusCode;
+            if (!processed)
+                return;
+            App.downloadItem.Add(file.FileId);
+            file.FilePath = Path.Combine(Path.GetDirectoryName(DependencyService.Get<ISQLite>().GetZipDBPath()), file.FileId);
+            File.WriteAllBytes(file.FilePath, response.Content.ReadAsByteArrayAsync().Result);
+            file.IsDownloaded = true;
+            App.Database.Update(file);
+            MessagingCenter.Send(new DownloadFinishedMessage { item_id = file.FileId, FilePath = file.FilePath }, DownloadFinished);
         }
     }
 }

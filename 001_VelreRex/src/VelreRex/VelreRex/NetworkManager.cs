@@ -22,5 +22,29 @@ namespace VelreRex
             status.IsSuccessful = response.IsSuccessStatusCode;
             return status;
         }
+
+        public async Task<int> MoveAllContacts(bool is_skipped)
+        {
+            var response = await ServerRequest.Send("ai_move_all_contacts", new { is_skipped });
+            return response.IsSuccessStatusCode ? 1 : 0;
+        }
+
+        public Task<ContactResult> DeleteRejectedContact(int contact_id)
+        {
+            return ContactRequest("ai_delete_rejected_contact", new { contact_id });
+        }
+
+        public Task<ContactResult> ChangeRemoteContactStatus(CommunicationStatus request)
+        {
+            return ContactRequest("ai_change_contact_status", request);
+        }
+
+        async Task<ContactResult> ContactRequest(string route, object body)
+        {
+            var response = await ServerRequest.Send(route, body);
+            var result = JsonConvert.DeserializeObject<ContactResult>(await response.Content.ReadAsStringAsync());
+            result.IsSuccessful = response.IsSuccessStatusCode;
+            return result;
+        }
     }
 }

@@ -6,7 +6,6 @@ namespace VelreRex
     {
         public static void SendBackup(CancelStatus status)
         {
-            App.Database.CreateTable<CancelStatus>();
             App.Database.Insert(status);
         }
     }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using SQLite;
 using Xamarin.Forms;
 
@@ -35,6 +37,29 @@ namespace Models
 		public string NativeId { get; set; }
 
 		public string OriginalNumber { get; set; }
+
+		public int Contact_id { get; set; }
+
+		public string Given_name { get; set; }
+
+		public string TotalName { get; set; }
+
+		public string FirstPhoneNumber { get; set; }
+
+		public string PhoneNumbersText { get; set; }
+
+		public List<PhoneNumber> PhoneNumbers
+		{
+			get { return PhoneNumbersText?.Split(',').Select(n => new PhoneNumber { Number = n }).ToList(); }
+		}
+
+		public bool IsSkipped { get; set; }
+
+		public bool IsInvited { get; set; }
+
+		public Contact_Invitation_Status ContactInvitationStatus { get; set; }
+
+		public int InviteRetryCount { get; set; }
 
 		public UserContacts(){ }
         

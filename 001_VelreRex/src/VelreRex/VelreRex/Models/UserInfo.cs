@@ -77,6 +77,7 @@ namespace Models
         }
         public string UserName
         {
+            get { return userName; }
             set { userName = value; }
         }
         public string DeviceID
@@ -89,6 +90,7 @@ namespace Models
         }
         public string TokenID
         {
+            get { return tokenID; }
             set { tokenID = value; }
         }
         public string CurrLang

@@ -1,4 +1,3 @@
-using VelreRex.Models;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

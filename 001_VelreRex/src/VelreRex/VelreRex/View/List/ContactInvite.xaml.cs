@@ -7,9 +7,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Models;
-using Rox;
 using Plugin.Messaging;
-using VelreRex.Models;
 using static Xamarin.Forms.Device;
 
 namespace VelreRex
@@ -38,7 +36,7 @@ namespace VelreRex
             var hud = DependencyService.Get<IHud>();
 
             var user_detail = App.Database.Table<UserInfo>().FirstOrDefault();
-            string availability_url = GlobalConstants.SMSLink + user_detail.user_access_end_point + "/";
+            string availability_url = GlobalConstants.SMSLink + user_detail.UserName + "/";
             var numbers = contactRem.PhoneNumbers;
 
             if (sender is MenuItem)
@@ -74,7 +72,7 @@ namespace VelreRex
                                     var userDetail = App.Database.Table<UserInfo>().FirstOrDefault();
                                     var request = new CommunicationStatus()
                                     {
-                                        access_token = userDetail.user_access_token,
+                                        access_token = userDetail.TokenID,
                                         contact_id = contactRem.Contact_id,
                                         status = 1,
                                         retry_count = contactRem.InviteRetryCount

@@ -1,0 +1,7 @@
+namespace Models
+{
+    public class LEOUser
+    {
+        public string MyLeoProfile { set; get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Models
+{
+    public class TeamJourneyData
+    {
+        public string InvitesMade { set; get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Models
+{
+	public enum Contact_Invitation_Status
+	{
+		NotInvited,
+		Invited,
+		Accepted
+	}
+}

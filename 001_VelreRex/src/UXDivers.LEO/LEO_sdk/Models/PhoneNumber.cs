@@ -1,0 +1,7 @@
+namespace Models
+{
+	public class PhoneNumber
+	{
+		public string Number { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace VelreRex.api
+{
+    public static class Settings
+    {
+        public static Marketing marketing;
+    }
+}

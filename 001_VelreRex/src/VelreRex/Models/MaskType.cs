@@ -1,0 +1,9 @@
+namespace Models
+{
+    public enum MaskType
+    {
+        None,
+        Clear,
+        Black
+    }
+}

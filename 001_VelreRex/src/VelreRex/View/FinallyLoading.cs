@@ -1,0 +1,7 @@
+namespace VelreRex
+{
+    public static class FinallyLoading
+    {
+        public static bool isDisplayLifeonce;
+    }
+}
