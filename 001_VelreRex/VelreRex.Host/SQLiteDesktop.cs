@@ -14,6 +14,7 @@ namespace VelreRex.Host
             connection.CreateTable<Setting>();
             connection.CreateTable<ResourceFile>();
             connection.CreateTable<UserInfo>();
+            connection.CreateTable<JourneyMessage>();
             connection.CreateTable<UserContacts>();
             connection.CreateTable<UserSchedules>();
             connection.CreateTable<AvailablePlan>();

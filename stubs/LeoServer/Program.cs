@@ -104,6 +104,43 @@ public static class Server
             return Results.Json(new { message = "OK" });
         });
 
+        app.MapGet("/ai_get_marketing", () => Results.Json(data["marketing"]));
+        app.MapPost("/ai_login", async (HttpContext http) =>
+        {
+            var body = await JsonNode.ParseAsync(http.Request.Body);
+            lock (data)
+            {
+                var user = data["users"].AsArray().FirstOrDefault(u => (string)u["mobile"] == (string)body["UserName"]);
+                if (user == null || (string)user["password"] != (string)body["Password"])
+                    return Results.Json(new { isSuccess = false, message = "Wrong mobile number or password." }, statusCode: 401);
+                if ((bool)user["inactive"])
+                    return Results.Json(new { isSuccess = false, is_inactive = "true", user_email = user["email"], message = "This account is disabled." }, statusCode: 403);
+                if (user["email_confirmed"]?.GetValue<bool>() == false)
+                    return Results.Json(new { isSuccess = false, message = "A confirmation email has already been sent to your registered email address.", access_token = user["token"] });
+                return Results.Json(new { isSuccess = true, message = "OK", plan_override = user["plan_override"], response_prod = Of("products", user), access_token = user["token"] });
+            }
+        });
+        Map("POST", "/ai_email_verification/{mobile}/{token}", (user, http, body) =>
+        {
+            if ((string)body["code"] != (string)user["verification_code"])
+                return Results.Json(new { isSuccess = false, message = "The verification code is wrong." });
+            user["email_confirmed"] = true;
+            return Results.Json(new { isSuccess = true, message = "Your e-mail address is confirmed." });
+        });
+        Map("GET", "/ai_resend_email/{mobile}/{token}", (user, http, body) => Results.Json(new { isSuccess = true, message = "A new code was sent to " + user["email"] + "." }));
+        Map("POST", "/ai_accept_eula/{mobile}/{token}", (user, http, body) =>
+        {
+            user["eula_accepted"] = (bool)body["accepted"];
+            return Results.Json(new { message = "OK" });
+        });
+        app.MapGet("/contact/count", (string token) =>
+        {
+            lock (data)
+            {
+                var user = data["users"].AsArray().FirstOrDefault(u => (string)u["token"] == token);
+                return user == null ? Results.Json(new { message = "Invalid token." }, statusCode: 401) : Results.Json(new { count = Of("contacts", user).AsArray().Count });
+            }
+        });
         app.Start();
         return app;
     }

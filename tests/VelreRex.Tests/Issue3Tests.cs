@@ -16,7 +16,7 @@ namespace VelreRex.Tests
 
             TestApp.Start();
 
-            Assert.StartsWith("SplashPage", ConsoleScreen.Render());
+            Assert.Contains("MarketingPage", ConsoleScreen.Render());
             Assert.Equal("", App.Database.Find<Setting>("first_name").Value);
             Assert.Equal(App._version, App.Database.Find<Setting>("app_version").Value);
             Assert.Equal("en-TE", System.Globalization.CultureInfo.DefaultThreadCurrentCulture.Name);

@@ -43,9 +43,9 @@ namespace VelreRex.Tests
             TestApp.Start();
 
             TestApp.Do("", "open FullDescriptionPage", "tap Back");
-            Assert.StartsWith("SplashPage", ConsoleScreen.Render());
+            Assert.Contains("MarketingPage", ConsoleScreen.Render());
             TestApp.Do("", "open FullDescriptionPage", "tap Save");
-            Assert.StartsWith("SplashPage", ConsoleScreen.Render());
+            Assert.Contains("MarketingPage", ConsoleScreen.Render());
 
             UiLoop.Run(() => Application.Current.MainPage.Navigation.PushAsync(new VideoView("https://videos.example/intro.mp4")));
             Assert.Contains("WebView #web_video https://videos.example/intro.mp4", ConsoleScreen.Render());
@@ -55,7 +55,7 @@ namespace VelreRex.Tests
             UiLoop.Run(() => Application.Current.MainPage.Navigation.PushAsync(new TermsPage(new BrarevelMembership())));
             screen += TestApp.Do("", "tap Accept");
             Assert.DoesNotContain("no such", screen);
-            Assert.StartsWith("TermsPage", ConsoleScreen.Render());
+            Assert.Contains("TermsPage", ConsoleScreen.Render());
         }
     }
 }

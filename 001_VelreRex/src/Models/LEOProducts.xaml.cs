@@ -37,6 +37,7 @@ namespace Models
         public string URL { set; get; }
         public bool isUserExist { set; get; }
         public Data49 data49 { set; get; }
+        public string activity_summary { set; get; }
         #endregion
     }
 }

@@ -8,6 +8,7 @@ namespace VelreRex.Messages
             set { _message = value; }
         }
         public string assessment_id { get; set; }
+        public bool ShowReconnectMessage { get; set; }
         public CancelledMessage()
         {
 
@@ -128,6 +129,8 @@ namespace VelreRex.Messages
         {
             set { _tokenNumber = value; }
         }
+
+        public string tabName { get; set; }
     }
     public class JoinedRedirectionMessage
     {

@@ -17,6 +17,11 @@ namespace VelreRex.API
             return await response.Content.ReadAsStringAsync();
         }
 
+        public static Task refreshProducts()
+        {
+            return Get("ai_get_products");
+        }
+
         public static Task<string> availablePlans()
         {
             return Get("ai_available_plans");

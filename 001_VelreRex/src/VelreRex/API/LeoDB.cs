@@ -18,5 +18,19 @@ namespace VelreRex.API
         {
             return Task.FromResult(App.Database.Table<UserInfo>().FirstOrDefault());
         }
+
+        public static Task saveEmailConfirmation(bool confirmed)
+        {
+            App.Database.InsertOrReplace(new Setting { Key = "email_confirmed", Value = confirmed.ToString() });
+            return Task.CompletedTask;
+        }
+
+        public static JourneyMessage getJourneyMessages()
+        {
+            var message = App.Database.Table<JourneyMessage>().FirstOrDefault();
+            if (message != null)
+                App.Database.Delete(message);
+            return message;
+        }
     }
 }

@@ -25,5 +25,13 @@ namespace VelreRex.API
             var response = await Send(route, null, id);
             return JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
         }
+
+        // The calls made before a user is signed in: the route alone.
+        public static async Task<T> Open<T>(string route, object body = null)
+        {
+            var url = GlobalConstants.ServerUrl + route;
+            var response = body == null ? await client.GetAsync(url) : await client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));
+            return JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
+        }
     }
 }

@@ -43,5 +43,33 @@ namespace VelreRex.API
             App.Database.Insert(user);
             return user;
         }
+
+        public static Task<api.Marketing> getMarketing()
+        {
+            return ServerRequest.Open<api.Marketing>("ai_get_marketing");
+        }
+
+        public static async Task<LEOResponse> postLoginRequest(UserInfo user)
+        {
+            var response = await ServerRequest.Open<LEOResponse>("ai_login", user);
+            if (response.access_token != null)
+            {
+                App.Database.InsertOrReplace(new Setting { Key = "access_token", Value = response.access_token });
+                App.Database.DeleteAll<UserInfo>();
+                App.Database.Insert(new UserInfo { MobileNumber = user.UserName });
+            }
+            return response;
+        }
+
+        public static async Task<LEOResponse> postEmailVerification(string code)
+        {
+            var response = await ServerRequest.Send("ai_email_verification", new { code });
+            return JsonConvert.DeserializeObject<LEOResponse>(await response.Content.ReadAsStringAsync());
+        }
+
+        public static Task<LEOResponse> resendEmailRequest()
+        {
+            return ServerRequest.Get<LEOResponse>("ai_resend_email");
+        }
     }
 }

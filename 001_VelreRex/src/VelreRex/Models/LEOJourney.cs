@@ -19,5 +19,9 @@ namespace Models
 			{
 			}
 		}
+
+		public bool isEmailVarified { get; set; }
+
+		public string message { get; set; }
 	}
 }

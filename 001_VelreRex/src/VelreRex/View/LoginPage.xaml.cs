@@ -1,6 +1,5 @@
 namespace VelreRex
 {
-    using Tasks;
     using Messages;
     using Xamarin.Forms;
     using System;
@@ -58,10 +57,10 @@ namespace VelreRex
             var hud = DependencyService.Get<Models.IHud>();
             hud.Show("Authenticating...");
             var postDic = new Models.UserInfo(){
-                username = this.username.Text,
-                password = this.password.Text,
+                UserName = this.username.Text,
+                Password = this.password.Text,
                 endpoint = null,
-                device_id = Plugin.DeviceInfo.CrossDeviceInfo.Current.Id
+                DeviceID = Plugin.DeviceInfo.CrossDeviceInfo.Current.Id
             };
             var response = await webServices.postLoginRequest(postDic);
 

@@ -2,7 +2,6 @@ namespace VelreRex
 {
     using API;
     using Models;
-    using Tasks;
     using Messages;
     using Xamarin.Forms;
     using System;
@@ -18,6 +17,7 @@ namespace VelreRex
             FinallyLoading.isDisplayLifeonce = true;
             InitializeComponent();
             FillMarketingData();
+            MessagingCenter.Subscribe<CancelledMessage>(this, GlobalConstants.AssessmentCancel, OnCancelledMessage);
         }
 
         public MarketingPage(int pgID)
@@ -25,6 +25,7 @@ namespace VelreRex
             FinallyLoading.isDisplayLifeonce = true;
             InitializeComponent();
             FillMarketingData();
+            MessagingCenter.Subscribe<CancelledMessage>(this, GlobalConstants.AssessmentCancel, OnCancelledMessage);
         }
 
         private void FillMarketingData()

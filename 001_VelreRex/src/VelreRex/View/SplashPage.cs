@@ -1,5 +1,6 @@
 namespace VelreRex
 {
+    using API;
     using Xamarin.Forms;
 
     public class SplashPage : ContentPage
@@ -7,6 +8,12 @@ namespace VelreRex
         public SplashPage()
         {
             this.Title = "Splash";
+        }
+
+        protected override async void OnAppearing()
+        {
+            api.Settings.marketing = await webServices.getMarketing();
+            Application.Current.MainPage = new NavigationPage(new MarketingPage());
         }
     }
 }

@@ -61,7 +61,23 @@ namespace Models
 
 		public int InviteRetryCount { get; set; }
 
+		[Ignore]
+		public UserProperty properties { get; set; }
+
 		public UserContacts(){ }
+
+		public void DecryptContactsData(VelreRex.EncryptDecryptService service)
+		{
+			Given_name = service.Decrypt(Given_name);
+			TotalName = service.Decrypt(TotalName);
+			FirstPhoneNumber = service.Decrypt(FirstPhoneNumber);
+			PhoneNumbersText = service.Decrypt(PhoneNumbersText);
+		}
+
+		public override string ToString()
+		{
+			return TotalName;
+		}
         
 		public static void UpdateUserContactStatus(string number, string status)
 		{

@@ -27,6 +27,7 @@ namespace Models
         }
         public string CountryCode
         {
+            get { return countryCode; }
             set { countryCode = value; }
         }
         public string CountryName
@@ -36,6 +37,12 @@ namespace Models
         public string CountryId
         {
             set { countryId = value; }
+        }
+        public byte[] icon { get; set; }
+
+        public override string ToString()
+        {
+            return countryName;
         }
 
         #endregion

@@ -33,6 +33,7 @@ namespace Models
             set { message = value; }
         }
         public object return_result { get; set; }
+        public int count { get; set; }
         #endregion
     }
 

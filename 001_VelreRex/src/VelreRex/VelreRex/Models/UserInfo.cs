@@ -35,6 +35,7 @@ namespace Models
         private string profilePic;
         private string frameName;
         private string updatedAt;
+        private string endPoint;
         #endregion
 
         #region Constructors
@@ -82,6 +83,7 @@ namespace Models
         }
         public string DeviceID
         {
+            get { return deviceID; }
             set { deviceID = value; }
         }
         public string DeviceToken
@@ -100,6 +102,7 @@ namespace Models
         }
         public string Password
         {
+            get { return password; }
             set { password = value; }
         }
         public string CustomerId
@@ -178,6 +181,10 @@ namespace Models
         public string UpdatedAt
         {
             set { updatedAt = value; }
+        }
+        public string endpoint
+        {
+            set { endPoint = value; }
         }
 
         #endregion

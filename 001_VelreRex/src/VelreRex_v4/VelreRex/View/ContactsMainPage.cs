@@ -7,23 +7,18 @@ using System.Linq;
 using System.Reflection;
 using Models;
 
-using Syncfusion.SfListView.XForms;
 using VelreRex.Messages;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Connectivity;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 
 using Plugin.Messaging;
 
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
 using System.Net.Http;
 using Plugin.DeviceInfo;
-using Plugin.Share;
-using Plugin.Share.Abstractions;
 using VelreRex.Renders;
+using Data;
+using Xamarin.Essentials;
 
 namespace VelreRex
 {
@@ -38,11 +33,15 @@ namespace VelreRex
 		public ContactsMainPage()
 		{
 			InitializeComponent();
+			MessagingCenter.Subscribe<Object, LoadMessage>(this, "LoadData", (sender, message) => OnRefreshTab(message));
+			UpdateNewTabContacts();
 		}
 
 		public ContactsMainPage(string tabName)
 		{
 			InitializeComponent();
+			MessagingCenter.Subscribe<Object, LoadMessage>(this, "LoadData", (sender, message) => OnRefreshTab(message));
+			UpdateNewTabContacts();
 		}
 
 		async public void NewTab(object sender, System.EventArgs e)
@@ -106,7 +105,7 @@ namespace VelreRex
 				img.blurRadius = 0;
 				img.Image = ImageSource.FromStream(() => img.HexToStream(AESEncryptionHelper.Decrypt(sprTemp.ToArray(), css_key)));
 
-				code = "+"+countryObj.code;
+				code = "+"+countryObj.CountryCode;
 				
 				lblCountryPicker.IsVisible = false;
 				Grid temp = (Grid)countryPicker.Content;
@@ -182,6 +181,7 @@ namespace VelreRex
 			leo_tab_list.TranslationY = 50;
 			leo_tab_list.FadeTo(1);
 			leo_tab_list.TranslateTo(0, 0);
+			UpdateLeoTabContacts();
 
 			hud.Dismiss();
 		}
@@ -210,6 +210,7 @@ namespace VelreRex
 			invite_tab_list.TranslationY = 50;
 			invite_tab_list.FadeTo(1);
 			invite_tab_list.TranslateTo(0, 0);
+			UpdateInviteTabContacts();
 
 		}
 
@@ -222,16 +223,19 @@ namespace VelreRex
 
 		async private void DisplayActionSheetInvite(object sender, EventArgs e)
 		{
+			await ContactInviteActions.DisplayActionSheet(sender);
 
 		}
 
 		async private void Invite(object sender, EventArgs e)
 		{
+			await ContactInviteActions.Invite(this, invite_tab_list, sender);
 
 		}
 
 		async private void DeleteInvite(object sender, EventArgs e)
 		{
+			await ContactInviteActions.Delete(this, invite_tab_list, invite_count, sender);
 
 		}
 
@@ -256,7 +260,7 @@ namespace VelreRex
 			{
 				if (string.IsNullOrEmpty(text))
 				{
-					switch (sender.ToString())
+					switch (((Label)new[] { newTabStack, leoTabStack, inviteTabStack, followUpTabStack, joinedTabStack, ignoredTabStack }.First(t => t.Opacity == 1).Children[0]).Text)
 					{
 						case "NEW CONTACT":
 							UpdateNewTabContacts();
@@ -286,6 +290,7 @@ namespace VelreRex
 
 		public void GetUserContactByQuery(String text)
 		{
+			ContactInviteActions.GetUserContactByQuery(invite_tab_list, text);
 			
 		}
 
@@ -312,22 +317,28 @@ namespace VelreRex
 			follow_up_tab_list.TranslationY = 50;
 			follow_up_tab_list.FadeTo(1);
 			follow_up_tab_list.TranslateTo(0, 0);
+			UpdateFollowUpContacts();
 
 
 		}
 	
 		async private void DisplayActionSheetFollow(object sender, EventArgs e)
 		{
+			await ContactInviteActions.DisplayActionSheet(sender);
 
 		}
 
 		async private void Delete(object sender, EventArgs e)
 		{
+			await ContactInviteActions.Delete(this, follow_up_tab_list, invite_count, sender);
+			UpdateFollowUpContacts();
 			
 		}
 
 		async private void Resend(object sender, EventArgs e)
 		{
+			await ContactInviteActions.Invite(this, follow_up_tab_list, sender);
+			UpdateFollowUpContacts();
 			
 
 		
@@ -356,6 +367,7 @@ namespace VelreRex
 			joined_tab_list.TranslationY = 50;
 			joined_tab_list.FadeTo(1);
 			joined_tab_list.TranslateTo(0, 0);
+			UpdateJoinedTabContacts();
 
 
 		}
@@ -383,15 +395,18 @@ namespace VelreRex
 			ignore_tab_list.TranslationY = 50;
 			ignore_tab_list.FadeTo(1);
 			ignore_tab_list.TranslateTo(0, 0);
+			UpdateIgnoredTabContacts();
 		}
 
 		async private void DisplayActionSheet(object sender, EventArgs e)
 		{
+			await ContactIgnoreActions.DisplayActionSheet(sender);
 			
 		}
 
 		async private void Move(object sender, EventArgs e)
 		{
+			MoveContacts();
 			
 		}
 
@@ -453,7 +468,7 @@ namespace VelreRex
 				properties = new UserProperty()
 			};
 
-			String parseContact = Settings.GeneralSettings;
+			String parseContact = Helpers.Settings.GeneralSettings;
 			if (parseContact != "")
 			{
 				contact = Newtonsoft.Json.JsonConvert.DeserializeObject<UserContacts>(parseContact);
@@ -461,7 +476,7 @@ namespace VelreRex
 
 
 			contact.properties.MOVED_TO = "";
-			Settings.GeneralSettings = Newtonsoft.Json.JsonConvert.SerializeObject(contact);
+			Helpers.Settings.GeneralSettings = Newtonsoft.Json.JsonConvert.SerializeObject(contact);
 			MoveContacts();
 		}
 
@@ -664,13 +679,13 @@ namespace VelreRex
 				properties = new UserProperty()
 			};
 
-			String parseContact = Settings.GeneralSettings;
+			String parseContact = Helpers.Settings.GeneralSettings;
 			if (parseContact != "")
 			{
 				ctxt = Newtonsoft.Json.JsonConvert.DeserializeObject<UserContacts>(parseContact);
-				Settings.LoadDataSyncContacts = ctxt;
+				Helpers.Settings.LoadDataSyncContacts = ctxt;
 				EncryptDecryptService _aesEncryption = new EncryptDecryptService();
-				Settings.LoadDataSyncContacts.DecryptContactsData(_aesEncryption);
+				Helpers.Settings.LoadDataSyncContacts.DecryptContactsData(_aesEncryption);
 			}
 			newTabStack.Opacity = .5;
 			leoTabStack.Opacity = .5;
@@ -680,7 +695,7 @@ namespace VelreRex
 			ignoredTabStack.Opacity = .5;
 
 	
-			switch (Settings.LoadDataSyncContacts.properties.MOVED_TO)
+			switch (Helpers.Settings.LoadDataSyncContacts.properties.MOVED_TO)
 			{
 				case "0":
 					System.Diagnostics.Debug.WriteLine("NEW CONTACT");
@@ -755,15 +770,15 @@ namespace VelreRex
 				properties = new UserProperty()
 			};
 
-			String parseContact = Settings.GeneralSettings;
+			String parseContact = Helpers.Settings.GeneralSettings;
 			if (parseContact != "")
 			{
 				ctxt = Newtonsoft.Json.JsonConvert.DeserializeObject<UserContacts>(parseContact);
-				Settings.LoadDataSyncContacts = ctxt;
+				Helpers.Settings.LoadDataSyncContacts = ctxt;
 
 				EncryptDecryptService _aesEncryption = new EncryptDecryptService();
 
-				Settings.LoadDataSyncContacts.DecryptContactsData(_aesEncryption);
+				Helpers.Settings.LoadDataSyncContacts.DecryptContactsData(_aesEncryption);
 			}
 		}
 
@@ -815,6 +830,60 @@ namespace VelreRex
 					break;
 			}
 
+		}
+
+		async System.Threading.Tasks.Task GetContacts(ImportSource source)
+		{
+			foreach (var contact in await DependencyService.Get<IPoneContacts>().GetContacts())
+				if (App.Database.Table<UserContacts>().FirstOrDefault(c => c.FirstPhoneNumber == contact.FirstPhoneNumber) == null)
+					App.Database.Insert(contact);
+			OnSyncCompleted();
+		}
+
+		void UpdateCountryList()
+		{
+			countryList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<Country>>(new StreamReader(typeof(App).GetTypeInfo().Assembly.GetManifestResourceStream("VelreRex.countries.json")).ReadToEnd());
+			countryPicker.ItemsSource = countryList.ToList();
+		}
+
+		void UpdateNewTabContacts()
+		{
+			new_tab_list.ItemsSource = App.Database.NewContacts();
+		}
+
+		void UpdateLeoTabContacts()
+		{
+			leo_tab_list.ItemsSource = App.Database.LeoContacts();
+		}
+
+		void UpdateInviteTabContacts()
+		{
+			invite_tab_list.ItemsSource = App.Database.InviteContacts();
+		}
+
+		void UpdateFollowUpContacts()
+		{
+			follow_up_tab_list.ItemsSource = App.Database.FollowUpContacts();
+		}
+
+		void UpdateJoinedTabContacts()
+		{
+			joined_tab_list.ItemsSource = App.Database.JoinedContacts();
+		}
+
+		void UpdateIgnoredTabContacts()
+		{
+			ignore_tab_list.ItemsSource = App.Database.IgnoreContacts();
+		}
+
+		async void MoveContacts()
+		{
+			await ContactIgnoreActions.Move(this);
+		}
+
+		void UpdateUIForOfflineMode()
+		{
+			UpdateNewTabContacts();
 		}
 	}
 }

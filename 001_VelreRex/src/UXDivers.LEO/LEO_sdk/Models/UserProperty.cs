@@ -1,0 +1,7 @@
+namespace Models
+{
+	public class UserProperty
+	{
+		public string MOVED_TO { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace VelreRex
+{
+    public class SyncPuchMessage
+    {
+        public string Message { set; get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class InitializePage : ContentPage
+    {
+        public InitializePage()
+        {
+            this.Title = "Initialize";
+        }
+    }
+}

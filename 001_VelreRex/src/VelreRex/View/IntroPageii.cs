@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class IntroPageii : ContentPage
+    {
+        public IntroPageii()
+        {
+            this.Title = "Intro";
+        }
+    }
+}

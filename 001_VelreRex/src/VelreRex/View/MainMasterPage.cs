@@ -1,0 +1,12 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class MainMasterPage : NavigationPage
+    {
+        public MainMasterPage(bool isEmailVerified)
+            : base(isEmailVerified ? (Page)new Profilepageii() : new EmailVerificationPage())
+        {
+        }
+    }
+}

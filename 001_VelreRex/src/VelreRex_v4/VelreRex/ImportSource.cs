@@ -1,0 +1,7 @@
+namespace VelreRex
+{
+    public enum ImportSource
+    {
+        None
+    }
+}

@@ -1,0 +1,8 @@
+namespace VelreRex.Renders
+{
+    using Xamarin.Forms;
+
+    public class HorizontalScroll : ScrollView
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace VelreRex
+{
+    using Xamarin.Forms;
+
+    public class LeoFontLabel : Label
+    {
+    }
+}
