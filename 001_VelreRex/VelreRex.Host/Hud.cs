@@ -1,3 +1,4 @@
+// Stand-in for the phone's progress HUD and toasts (a device): prints them to the console screen.
 using System;
 using Models;
 using Xamarin.Forms;

@@ -1,3 +1,4 @@
+// Stand-in for the platform's native page (a device): prints the page asked for to the console screen.
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -1,3 +1,4 @@
+// Stand-in for the platform's language and navigation-drawer picture (a device): prints them to the console screen.
 using System;
 using Xamarin.Forms;
 

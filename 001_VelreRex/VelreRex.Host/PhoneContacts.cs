@@ -1,3 +1,4 @@
+// Stand-in for the phone's address book (a device): contacts.json in the data folder.
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;

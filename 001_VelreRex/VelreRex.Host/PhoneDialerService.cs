@@ -1,3 +1,4 @@
+// Stand-in for the phone's dialer and SMS app (a device): prints them to the console screen.
 using System;
 using Xamarin.Forms;
 
