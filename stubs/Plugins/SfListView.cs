@@ -9,8 +9,6 @@ namespace Syncfusion.ListView.XForms
 	{
 		public IEnumerable ItemsSource { get; set; }
 		public DataTemplate ItemTemplate { get; set; }
-		public object SelectedItem { get; set; }
-		public double ItemSize { get; set; }
 		public event EventHandler<ItemTappedEventArgs> ItemTapped;
 
 		IEnumerable IItemsView.Items => ItemsSource;
@@ -18,7 +16,6 @@ namespace Syncfusion.ListView.XForms
 
 		void IItemsView.TapItem(object item)
 		{
-			SelectedItem = item;
 			ItemTapped?.Invoke(this, new ItemTappedEventArgs(item));
 		}
 	}

@@ -111,7 +111,7 @@ namespace Xamarin.Forms
 			var app = Application.Current;
 			var nav = ShownPages().OfType<NavigationPage>().LastOrDefault(n => n.Stack.Count > 1);
 			if (nav != null)
-				nav.PopAsync();
+				nav.Proxy.PopAsync();
 			else if (app.ModalStack.Count > 0)
 				app.Proxy.PopModalAsync();
 			else if (app.PushStack.Count > 0)
@@ -165,7 +165,7 @@ namespace Xamarin.Forms
 				b.SendClicked();
 				return true;
 			}
-			var taps = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
+			var taps = (e as View)?.GestureRecognizers.ToList();
 			if (taps == null || taps.Count == 0)
 				return false;
 			foreach (var t in taps)
@@ -214,7 +214,6 @@ namespace Xamarin.Forms
 				case Label l: return l.Text;
 				case Button b: return b.Text;
 				case InputView i: return i.Text;
-				case MenuItem m: return m.Text;
 			}
 			return null;
 		}
@@ -246,9 +245,7 @@ namespace Xamarin.Forms
 				sb.Append(' ').Append(image.Source);
 			if (e is WebView web && web.Source != null)
 				sb.Append(' ').Append(web.Source);
-			if (e is Page page && page.IsBusy)
-				sb.Append(" (busy)");
-			if (e is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+			if (e is View view && view.GestureRecognizers.Any())
 				sb.Append(" (tap)");
 			sb.AppendLine();
 			if (e is IMultiPage multi)

@@ -13,20 +13,19 @@ namespace Xamarin.Forms
 			public string Message;
 			public Type Sender;
 			public Type Args;
-			public object Source;
 			public Action<object, object> Callback;
 		}
 
 		static readonly List<Subscription> subscriptions = new List<Subscription>();
 
-		public static void Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback, TSender source = null) where TSender : class
+		public static void Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback) where TSender : class
 		{
-			Add(subscriber, message, typeof(TSender), typeof(TArgs), source, (s, a) => callback((TSender)s, (TArgs)a));
+			Add(subscriber, message, typeof(TSender), typeof(TArgs), (s, a) => callback((TSender)s, (TArgs)a));
 		}
 
-		public static void Subscribe<TSender>(object subscriber, string message, Action<TSender> callback, TSender source = null) where TSender : class
+		public static void Subscribe<TSender>(object subscriber, string message, Action<TSender> callback) where TSender : class
 		{
-			Add(subscriber, message, typeof(TSender), null, source, (s, a) => callback((TSender)s));
+			Add(subscriber, message, typeof(TSender), null, (s, a) => callback((TSender)s));
 		}
 
 		public static void Send<TSender, TArgs>(TSender sender, string message, TArgs args) where TSender : class
@@ -41,31 +40,21 @@ namespace Xamarin.Forms
 
 		public static void Unsubscribe<TSender, TArgs>(object subscriber, string message) where TSender : class
 		{
-			Remove(subscriber, message, typeof(TSender), typeof(TArgs));
+			lock (subscriptions)
+				subscriptions.RemoveAll(s => s.Subscriber == subscriber && s.Message == message && s.Sender == typeof(TSender) && s.Args == typeof(TArgs));
 		}
 
-		public static void Unsubscribe<TSender>(object subscriber, string message) where TSender : class
-		{
-			Remove(subscriber, message, typeof(TSender), null);
-		}
-
-		static void Add(object subscriber, string message, Type sender, Type args, object source, Action<object, object> callback)
+		static void Add(object subscriber, string message, Type sender, Type args, Action<object, object> callback)
 		{
 			lock (subscriptions)
-				subscriptions.Add(new Subscription { Subscriber = subscriber, Message = message, Sender = sender, Args = args, Source = source, Callback = callback });
-		}
-
-		static void Remove(object subscriber, string message, Type sender, Type args)
-		{
-			lock (subscriptions)
-				subscriptions.RemoveAll(s => s.Subscriber == subscriber && s.Message == message && s.Sender == sender && s.Args == args);
+				subscriptions.Add(new Subscription { Subscriber = subscriber, Message = message, Sender = sender, Args = args, Callback = callback });
 		}
 
 		static void Invoke(object sender, string message, Type senderType, Type argsType, object args)
 		{
 			List<Subscription> matching;
 			lock (subscriptions)
-				matching = subscriptions.Where(s => s.Message == message && s.Sender == senderType && s.Args == argsType && (s.Source == null || s.Source == sender)).ToList();
+				matching = subscriptions.Where(s => s.Message == message && s.Sender == senderType && s.Args == argsType).ToList();
 			foreach (var s in matching)
 				s.Callback(sender, args);
 		}

@@ -96,17 +96,10 @@ namespace Xamarin.Forms
 		IReadOnlyList<Page> NavigationStack { get; }
 		IReadOnlyList<Page> ModalStack { get; }
 		Task PushAsync(Page page);
-		Task PushAsync(Page page, bool animated);
 		Task<Page> PopAsync();
-		Task<Page> PopAsync(bool animated);
 		Task PopToRootAsync();
-		Task PopToRootAsync(bool animated);
 		Task PushModalAsync(Page page);
-		Task PushModalAsync(Page page, bool animated);
 		Task<Page> PopModalAsync();
-		Task<Page> PopModalAsync(bool animated);
-		void InsertPageBefore(Page page, Page before);
-		void RemovePage(Page page);
 	}
 
 	internal sealed class NavigationProxy : INavigation
@@ -126,9 +119,7 @@ namespace Xamarin.Forms
 		public IReadOnlyList<Page> NavigationStack => owner != null ? owner.Stack.ToList() : new[] { App.MainPage }.Concat(App.PushStack).ToList();
 		public IReadOnlyList<Page> ModalStack => App.ModalStack.ToList();
 
-		public Task PushAsync(Page page) => PushAsync(page, true);
-
-		public Task PushAsync(Page page, bool animated)
+		public Task PushAsync(Page page)
 		{
 			Stack.Add(page);
 			if (owner != null)
@@ -137,9 +128,7 @@ namespace Xamarin.Forms
 			return Task.CompletedTask;
 		}
 
-		public Task<Page> PopAsync() => PopAsync(true);
-
-		public Task<Page> PopAsync(bool animated)
+		public Task<Page> PopAsync()
 		{
 			var min = owner != null ? 1 : 0;
 			if (Stack.Count <= min)
@@ -149,9 +138,7 @@ namespace Xamarin.Forms
 			return Task.FromResult(page);
 		}
 
-		public Task PopToRootAsync() => PopToRootAsync(true);
-
-		public Task PopToRootAsync(bool animated)
+		public Task PopToRootAsync()
 		{
 			var min = owner != null ? 1 : 0;
 			while (Stack.Count > min)
@@ -159,18 +146,14 @@ namespace Xamarin.Forms
 			return Task.CompletedTask;
 		}
 
-		public Task PushModalAsync(Page page) => PushModalAsync(page, true);
-
-		public Task PushModalAsync(Page page, bool animated)
+		public Task PushModalAsync(Page page)
 		{
 			App.ModalStack.Add(page);
 			App.Changed();
 			return Task.CompletedTask;
 		}
 
-		public Task<Page> PopModalAsync() => PopModalAsync(true);
-
-		public Task<Page> PopModalAsync(bool animated)
+		public Task<Page> PopModalAsync()
 		{
 			var page = App.ModalStack.LastOrDefault();
 			if (page != null)
@@ -179,13 +162,7 @@ namespace Xamarin.Forms
 			return Task.FromResult(page);
 		}
 
-		public void InsertPageBefore(Page page, Page before)
-		{
-			Stack.Insert(Stack.IndexOf(before), page);
-			owner?.Adopt(page);
-		}
-
-		public void RemovePage(Page page)
+		void RemovePage(Page page)
 		{
 			Stack.Remove(page);
 			owner?.Disown(page);
@@ -199,11 +176,6 @@ namespace Xamarin.Forms
 
 		public string Title { get; set; }
 		public ImageSource BackgroundImage { get; set; }
-		public ImageSource Icon { get; set; }
-		public Thickness Padding { get; set; }
-		public bool IsBusy { get; set; }
-		public event EventHandler Appearing;
-		public event EventHandler Disappearing;
 
 		protected virtual void OnAppearing()
 		{
@@ -216,13 +188,11 @@ namespace Xamarin.Forms
 		internal void SendAppearing()
 		{
 			OnAppearing();
-			Appearing?.Invoke(this, EventArgs.Empty);
 		}
 
 		internal void SendDisappearing()
 		{
 			OnDisappearing();
-			Disappearing?.Invoke(this, EventArgs.Empty);
 		}
 
 		public Task DisplayAlert(string title, string message, string cancel)
@@ -276,14 +246,8 @@ namespace Xamarin.Forms
 		public Color BarBackgroundColor { get; set; } = Color.Default;
 		public Color BarTextColor { get; set; } = Color.Default;
 		public Page CurrentPage => Stack.LastOrDefault();
-		public Page RootPage => Stack.FirstOrDefault();
-
-		public Task PushAsync(Page page) => Proxy.PushAsync(page);
-		public Task<Page> PopAsync() => Proxy.PopAsync();
-		public Task PopToRootAsync() => Proxy.PopToRootAsync();
 
 		public static void SetHasNavigationBar(BindableObject page, bool value) => ((Page)page).HasNavigationBar = value;
-		public static bool GetHasNavigationBar(BindableObject page) => ((Page)page).HasNavigationBar;
 
 		internal override IEnumerable<BindableObject> LogicalChildren => Stack;
 	}
@@ -327,7 +291,6 @@ namespace Xamarin.Forms
 		}
 
 		public IList<T> Children => children;
-		public event EventHandler CurrentPageChanged;
 
 		public T CurrentPage
 		{
@@ -338,7 +301,6 @@ namespace Xamarin.Forms
 					return;
 				current = value;
 				OnCurrentPageChanged();
-				CurrentPageChanged?.Invoke(this, EventArgs.Empty);
 				Application.Current?.Changed();
 			}
 		}
@@ -359,7 +321,5 @@ namespace Xamarin.Forms
 
 	public class TabbedPage : MultiPage<Page>
 	{
-		public Color BarBackgroundColor { get; set; } = Color.Default;
-		public Color BarTextColor { get; set; } = Color.Default;
 	}
 }

@@ -9,26 +9,12 @@ namespace Xamarin.Forms
 {
 	public class VisualElement : Element
 	{
-		Style style;
-
 		public bool IsVisible { get; set; } = true;
-		public bool IsEnabled { get; set; } = true;
-		public bool IsFocused { get; private set; }
 		public double Opacity { get; set; } = 1;
-		public double TranslationX { get; set; }
 		public double TranslationY { get; set; }
-		public double Scale { get; set; } = 1;
 		public double WidthRequest { get; set; } = -1;
 		public double HeightRequest { get; set; } = -1;
-		public Color BackgroundColor { get; set; } = Color.Default;
-		public bool InputTransparent { get; set; }
-		public ResourceDictionary Resources { get; set; } = new ResourceDictionary();
-
-		public Style Style
-		{
-			get { return style; }
-			set { style = value; value?.ApplyTo(this); }
-		}
+		public Style Style { get; set; }
 
 		public INavigation Navigation
 		{
@@ -43,107 +29,52 @@ namespace Xamarin.Forms
 
 		public bool Focus()
 		{
-			IsFocused = true;
 			return true;
 		}
 
-		public void Unfocus()
-		{
-			IsFocused = false;
-		}
-
-		public Task<bool> FadeTo(double opacity, uint length = 250, Easing easing = null)
+		public Task<bool> FadeTo(double opacity)
 		{
 			Opacity = opacity;
 			return Task.FromResult(true);
 		}
 
-		public Task<bool> TranslateTo(double x, double y, uint length = 250, Easing easing = null)
+		public Task<bool> TranslateTo(double x, double y)
 		{
-			TranslationX = x;
 			TranslationY = y;
 			return Task.FromResult(true);
 		}
-
-		public Task<bool> ScaleTo(double scale, uint length = 250, Easing easing = null)
-		{
-			Scale = scale;
-			return Task.FromResult(true);
-		}
 	}
 
-	public interface IGestureRecognizer
+	public sealed class TapGestureRecognizer
 	{
-	}
-
-	public class GestureRecognizer : Element, IGestureRecognizer
-	{
-	}
-
-	public sealed class TappedEventArgs : EventArgs
-	{
-		public TappedEventArgs(object parameter)
-		{
-			Parameter = parameter;
-		}
-
-		public object Parameter { get; }
-	}
-
-	public sealed class TapGestureRecognizer : GestureRecognizer
-	{
-		public int NumberOfTapsRequired { get; set; } = 1;
-		public object CommandParameter { get; set; }
 		public event EventHandler Tapped;
 
 		internal void SendTapped(View sender)
 		{
-			Tapped?.Invoke(sender, new TappedEventArgs(CommandParameter));
+			Tapped?.Invoke(sender, EventArgs.Empty);
 		}
 	}
 
 	public class View : VisualElement
 	{
-		internal int Row, Column, RowSpan = 1, ColumnSpan = 1;
-		readonly ElementCollection<IGestureRecognizer> gestures;
-
-		public View()
-		{
-			gestures = new ElementCollection<IGestureRecognizer>(this);
-		}
+		internal int Row, Column;
 
 		public LayoutOptions HorizontalOptions { get; set; } = LayoutOptions.Fill;
 		public LayoutOptions VerticalOptions { get; set; } = LayoutOptions.Fill;
-		public Thickness Margin { get; set; }
-		public IList<IGestureRecognizer> GestureRecognizers => gestures;
-
-		internal override IEnumerable<BindableObject> LogicalChildren => gestures.OfType<BindableObject>();
+		public IList<TapGestureRecognizer> GestureRecognizers { get; } = new List<TapGestureRecognizer>();
 	}
 
-	[ContentProperty("Text")]
 	public class Label : View
 	{
 		public string Text { get; set; }
 		public Color TextColor { get; set; } = Color.Default;
 		public double FontSize { get; set; } = 14;
 		public string FontFamily { get; set; }
-		public FontAttributes FontAttributes { get; set; }
-		public TextAlignment HorizontalTextAlignment { get; set; }
-		public TextAlignment VerticalTextAlignment { get; set; }
 	}
 
 	public class Button : View
 	{
 		public string Text { get; set; }
-		public Color TextColor { get; set; } = Color.Default;
-		public double FontSize { get; set; } = 14;
-		public string FontFamily { get; set; }
-		public FontAttributes FontAttributes { get; set; }
-		public Color BorderColor { get; set; } = Color.Default;
-		public double BorderWidth { get; set; }
-		public int BorderRadius { get; set; }
-		public int CornerRadius { get; set; }
-		public ImageSource Image { get; set; }
 		public object CommandParameter { get; set; }
 		public event EventHandler Clicked;
 
@@ -170,47 +101,26 @@ namespace Xamarin.Forms
 		}
 
 		public string Placeholder { get; set; }
-		public Color TextColor { get; set; } = Color.Default;
-		public Color PlaceholderColor { get; set; } = Color.Default;
-		public double FontSize { get; set; } = 14;
-		public string FontFamily { get; set; }
-		public FontAttributes FontAttributes { get; set; }
-		public TextAlignment HorizontalTextAlignment { get; set; }
-		public Keyboard Keyboard { get; set; } = Keyboard.Default;
 		public event EventHandler<TextChangedEventArgs> TextChanged;
 	}
 
 	public class Entry : InputView
 	{
 		public bool IsPassword { get; set; }
-		public event EventHandler Completed;
-
-		internal void SendCompleted()
-		{
-			Completed?.Invoke(this, EventArgs.Empty);
-		}
 	}
 
 	public class SearchBar : InputView
 	{
-		public event EventHandler SearchButtonPressed;
-
-		internal void SendSearch()
-		{
-			SearchButtonPressed?.Invoke(this, EventArgs.Empty);
-		}
 	}
 
 	public class Image : View
 	{
 		public ImageSource Source { get; set; }
-		public Aspect Aspect { get; set; }
 	}
 
-	public abstract class WebViewSource : BindableObject
+	public abstract class WebViewSource
 	{
 		public static implicit operator WebViewSource(string url) => new UrlWebViewSource { Url = url };
-		public static implicit operator WebViewSource(Uri url) => new UrlWebViewSource { Url = url.AbsoluteUri };
 	}
 
 	public class UrlWebViewSource : WebViewSource
@@ -218,14 +128,6 @@ namespace Xamarin.Forms
 		public string Url { get; set; }
 
 		public override string ToString() => Url;
-	}
-
-	public class HtmlWebViewSource : WebViewSource
-	{
-		public string Html { get; set; }
-		public string BaseUrl { get; set; }
-
-		public override string ToString() => "(html)";
 	}
 
 	public class WebView : View
@@ -237,13 +139,10 @@ namespace Xamarin.Forms
 	{
 		int selectedIndex = -1;
 
-		public string Title { get; set; }
 		public IList ItemsSource { get; set; }
-		public IList<string> Items { get; } = new List<string>();
-		public Color TextColor { get; set; } = Color.Default;
 		public event EventHandler SelectedIndexChanged;
 
-		internal IList Shown => ItemsSource ?? (IList)Items;
+		internal IList Shown => ItemsSource ?? Array.Empty<object>();
 
 		public int SelectedIndex
 		{
@@ -260,7 +159,6 @@ namespace Xamarin.Forms
 		public object SelectedItem
 		{
 			get { return selectedIndex >= 0 && selectedIndex < Shown.Count ? Shown[selectedIndex] : null; }
-			set { SelectedIndex = value == null ? -1 : Shown.IndexOf(value); }
 		}
 	}
 
@@ -271,40 +169,14 @@ namespace Xamarin.Forms
 		void TapItem(object item);
 	}
 
-	public sealed class ItemTappedEventArgs : EventArgs
-	{
-		public ItemTappedEventArgs(object group, object item)
-		{
-			Group = group;
-			Item = item;
-		}
-
-		public object Group { get; }
-		public object Item { get; }
-	}
-
-	public sealed class SelectedItemChangedEventArgs : EventArgs
-	{
-		public SelectedItemChangedEventArgs(object selectedItem)
-		{
-			SelectedItem = selectedItem;
-		}
-
-		public object SelectedItem { get; }
-	}
-
 	public class ListView : View, IItemsView
 	{
-		object selected;
 		bool refreshing;
 
 		public IEnumerable ItemsSource { get; set; }
 		public DataTemplate ItemTemplate { get; set; }
 		public bool HasUnevenRows { get; set; }
-		public int RowHeight { get; set; } = -1;
 		public bool IsPullToRefreshEnabled { get; set; }
-		public event EventHandler<ItemTappedEventArgs> ItemTapped;
-		public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
 		public event EventHandler Refreshing;
 
 		public bool IsRefreshing
@@ -320,20 +192,9 @@ namespace Xamarin.Forms
 			}
 		}
 
-		public object SelectedItem
-		{
-			get { return selected; }
-			set
-			{
-				if (Equals(selected, value))
-					return;
-				selected = value;
-				ItemSelected?.Invoke(this, new SelectedItemChangedEventArgs(value));
-			}
-		}
+		public object SelectedItem { get; set; }
 
 		public void BeginRefresh() => IsRefreshing = true;
-		public void EndRefresh() => IsRefreshing = false;
 
 		IEnumerable IItemsView.Items => ItemsSource;
 		DataTemplate IItemsView.Template => ItemTemplate;
@@ -341,7 +202,6 @@ namespace Xamarin.Forms
 		void IItemsView.TapItem(object item)
 		{
 			SelectedItem = item;
-			ItemTapped?.Invoke(this, new ItemTappedEventArgs(null, item));
 		}
 	}
 
@@ -352,11 +212,6 @@ namespace Xamarin.Forms
 		public DataTemplate(Func<object> loadTemplate)
 		{
 			load = loadTemplate;
-		}
-
-		public DataTemplate(Type type)
-		{
-			load = () => Activator.CreateInstance(type);
 		}
 
 		public object CreateContent() => load();
@@ -372,8 +227,6 @@ namespace Xamarin.Forms
 		}
 
 		public IList<MenuItem> ContextActions => actions;
-		public double Height { get; set; } = -1;
-		public bool IsEnabled { get; set; } = true;
 
 		internal override IEnumerable<BindableObject> LogicalChildren => actions;
 	}
@@ -397,7 +250,6 @@ namespace Xamarin.Forms
 		public string Text { get; set; }
 		public object CommandParameter { get; set; }
 		public bool IsDestructive { get; set; }
-		public ImageSource Icon { get; set; }
 		public event EventHandler Clicked;
 
 		internal void SendClicked()
