@@ -8,16 +8,13 @@ namespace VelreRex.API
 {
     public static class ServerRequest
     {
-        static readonly HttpClient client = new HttpClient();
+        internal static readonly HttpClient client = new HttpClient();
 
         public static Task<HttpResponseMessage> Send(string route, object body = null, string id = null)
         {
             var user = App.Database.Table<UserInfo>().FirstOrDefault();
             var token = App.Database.Table<Setting>().FirstOrDefault(s => s.Key == "access_token");
-            var url = GlobalConstants.ServerUrl + route + "/" + user?.MobileNumber + "/" + token?.Value + (id == null ? "" : "/" + id);
-            if (body == null)
-                return client.GetAsync(url);
-            return client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));
+            return Request(GlobalConstants.ServerUrl + route + "/" + user?.MobileNumber + "/" + token?.Value + (id == null ? "" : "/" + id), body);
         }
 
         public static async Task<T> Get<T>(string route, string id = null)
@@ -29,9 +26,15 @@ namespace VelreRex.API
         // The calls made before a user is signed in: the route alone.
         public static async Task<T> Open<T>(string route, object body = null)
         {
-            var url = GlobalConstants.ServerUrl + route;
-            var response = body == null ? await client.GetAsync(url) : await client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));
+            var response = await Request(GlobalConstants.ServerUrl + route, body);
             return JsonConvert.DeserializeObject<T>(await response.Content.ReadAsStringAsync());
+        }
+
+        static Task<HttpResponseMessage> Request(string url, object body)
+        {
+            if (body == null)
+                return client.GetAsync(url);
+            return client.PostAsync(url, new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json"));
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Net.Http;
 using Models;
 using VelreRex.Messages;
 using Xamarin.Forms;
@@ -16,7 +15,6 @@ namespace VelreRex
         public const string En = "en";
         public const string Ar = "ar";
         public const string SMSSENTMESG = "All your invitations have been sent.";
-        static readonly HttpClient client = new HttpClient();
 
         public static string ServerUrl
         {
@@ -38,7 +36,7 @@ namespace VelreRex
 
         public static void DownloadFile(ResourceFile file, out bool processed)
         {
-            var response = client.GetAsync(Resourceurl + file.FileId).Result;
+            var response = API.ServerRequest.client.GetAsync(Resourceurl + file.FileId).Result;
             processed = response.IsSuccessStatusCode;
             if (!processed)
                 return;

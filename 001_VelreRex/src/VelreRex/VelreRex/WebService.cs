@@ -1,5 +1,4 @@
 using System;
-using System.Net.Http;
 
 namespace VelreRex
 {
@@ -13,8 +12,7 @@ namespace VelreRex
             {
                 try
                 {
-                    using (var client = new HttpClient())
-                        client.GetAsync(GlobalConstants.ServerUrl).Wait();
+                    API.ServerRequest.client.GetAsync(GlobalConstants.ServerUrl).Wait();
                     return true;
                 }
                 catch (AggregateException)
