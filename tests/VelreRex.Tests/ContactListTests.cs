@@ -5,7 +5,7 @@ using Xunit;
 
 namespace VelreRex.Tests
 {
-    public class Issue6Tests
+    public class ContactListTests
     {
         [Fact]
         public void InviteListShowsSkippedUninvitedContactsAndSearches()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace VelreRex.Tests
 {
-    public class Issue8Tests
+    public class TeamAndPagesTests
     {
         [Fact]
         public void TeamGamingLevelComputesItsFiguresFromTheServer()

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace VelreRex.Tests
 {
-    public class Issue4Tests
+    public class SignInTests
     {
         [Fact]
         public void StartShowsTheMarketingBranchOfTheServersState()

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace VelreRex.Tests
 {
-    public class Issue5Tests
+    public class AppTests
     {
         [Fact]
         public void AppHandlesItsMessages()
@@ -30,7 +30,7 @@ namespace VelreRex.Tests
             Assert.Empty(App.downloadItem);
 
             // JoinedRedirection: the detail goes back to its root and the modal page is popped.
-            Issue3Tests.SignIn("0551000002", "token-omar");
+            StartAndMenuTests.SignIn("0551000002", "token-omar");
             TestApp.Do("", "item listView 2");
             var main = (MainPage)Application.Current.MainPage;
             UiLoop.Run(() => main.Detail.Navigation.PushAsync(new ErrorPage()));
@@ -40,7 +40,7 @@ namespace VelreRex.Tests
             Assert.Empty(main.Navigation.ModalStack);
 
             // AssessmentCancel: a status the server has is kept in the app's database, an unknown assessment's is not.
-            Issue3Tests.SignIn("0551000001", "token-amina");
+            StartAndMenuTests.SignIn("0551000001", "token-amina");
             App.Database.DeleteAll<CancelStatus>();
             UiLoop.Run(() =>
             {

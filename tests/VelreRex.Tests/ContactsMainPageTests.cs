@@ -9,7 +9,7 @@ using Xunit;
 
 namespace VelreRex.Tests
 {
-    public class Issue7Tests
+    public class ContactsMainPageTests
     {
         [Fact]
         public void EachTabShowsItsContacts()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace VelreRex.Tests
 {
-    public class Issue3Tests
+    public class StartAndMenuTests
     {
         [Fact]
         public void StartShowsSplashAndClearsTheCachedUser()
