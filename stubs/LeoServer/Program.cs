@@ -55,7 +55,7 @@ public static class Server
             FirstName = user["first_name"],
             LastName = user["last_name"],
             Email = user["email"],
-            ProfilePic = user["profile_pic"],
+            ProfilePic = user["profile_pic"] == null ? "null" : http.Request.Scheme + "://" + http.Request.Host + "/resources/" + user["profile_pic"],
             CurrLang = user["system_lang"],
             UserName = user["user_name"],
             TokenID = user["token"]
@@ -127,7 +127,12 @@ public static class Server
             user["email_confirmed"] = true;
             return Results.Json(new { isSuccess = true, message = "Your e-mail address is confirmed." });
         });
-        Map("GET", "/ai_resend_email/{mobile}/{token}", (user, http, body) => Results.Json(new { isSuccess = true, message = "A new code was sent to " + user["email"] + "." }));
+        Map("GET", "/ai_resend_email/{mobile}/{token}", (user, http, body) =>
+        {
+            user["verification_code"] = Random.Shared.Next(100000).ToString("D5");
+            Console.WriteLine("[mail] to " + user["email"] + ": your verification code is " + user["verification_code"]);
+            return Results.Json(new { isSuccess = true, message = "A new code was sent to " + user["email"] + "." });
+        });
         Map("POST", "/ai_accept_eula/{mobile}/{token}", (user, http, body) =>
         {
             user["eula_accepted"] = (bool)body["accepted"];

@@ -110,18 +110,20 @@ namespace VelreRex.Tests
         }
 
         [Fact]
-        public void ChangedProfilePictureIsDownloadedAndShown()
+        public void ProfileFetchedAtSignInDownloadsTheChangedPicture()
         {
+            // A fresh install: the first log-in keeps the profile and downloads nothing.
             TestApp.Start();
-            App.Database.Delete<Setting>("first_name");
-            App.Database.Delete<Setting>("email");
-            App.Database.Delete<Setting>("profile_pic");
-            App.Database.Delete<Setting>("system_lang");
+            App.Database.DeleteAll<UserInfo>();
+            foreach (var key in new[] { "access_token", "first_name", "email", "profile_pic", "system_lang" })
+                App.Database.Delete<Setting>(key);
             App.Database.DeleteAll<ResourceFile>();
-            UiLoop.Run(() => App.UserCache = new UserInfo { FirstName = "Amina", Email = "amina@example.com", ProfilePic = "null", CurrLang = "en" });
+            TestApp.Do("", "tap Log In", "type username 0551000001", "type password amina-pass", "tap Log In");
+            Assert.Equal(new[] { "Amina", GlobalConstants.Resourceurl + "101" }, new[] { App.Database.Find<Setting>("first_name").Value, App.Database.Find<Setting>("profile_pic").Value });
+            Assert.Null(App.Database.Find<ResourceFile>(GlobalConstants.Resourceurl + "101"));
 
-            var printed = Printed(() => App.UserCache = new UserInfo { FirstName = "Amina", Email = "amina@example.com", ProfilePic = GlobalConstants.Resourceurl + "101", CurrLang = "en" });
-
+            // Quit, start again (which blanks the kept picture) and log in: the picture is downloaded and shown.
+            var printed = LogInAgain("0551000001", "amina-pass");
             var file = App.Database.Find<ResourceFile>(GlobalConstants.Resourceurl + "101");
             Assert.True(file.IsDownloaded);
             Assert.Equal(Path.Combine(Path.GetDirectoryName(DependencyService.Get<ISQLite>().GetZipDBPath()), "101"), file.FilePath);
@@ -129,10 +131,18 @@ namespace VelreRex.Tests
             Assert.Contains("[platform] user image " + file.FilePath, printed);
             Assert.Empty(App.downloadItem);
 
-            // A picture the server does not have is recorded but not downloaded, and nothing is shown.
-            printed = Printed(() => App.UserCache = new UserInfo { FirstName = "Amina", Email = "amina@example.com", ProfilePic = GlobalConstants.Resourceurl + "999", CurrLang = "en" });
-            Assert.False(App.Database.Find<ResourceFile>(GlobalConstants.Resourceurl + "999").IsDownloaded);
+            // A picture the server does not have (Omar's) is recorded but not downloaded, and nothing is shown.
+            printed = LogInAgain("0551000002", "omar-pass");
+            Assert.False(App.Database.Find<ResourceFile>(GlobalConstants.Resourceurl + "102").IsDownloaded);
             Assert.DoesNotContain("user image", printed);
+        }
+
+        static string LogInAgain(string mobile, string password)
+        {
+            TestApp.Start();
+            var printed = TestApp.Do("", "tap Log In", "type username " + mobile, "type password " + password, "tap Log In");
+            Assert.StartsWith("MainPage", ConsoleScreen.Render());
+            return printed;
         }
 
         static string Printed(Action action)

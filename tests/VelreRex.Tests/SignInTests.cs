@@ -1,3 +1,4 @@
+using System.Linq;
 using Models;
 using Xamarin.Forms;
 using Xunit;
@@ -43,6 +44,24 @@ namespace VelreRex.Tests
         }
 
         [Fact]
+        public void SignUpBeforeSignInAndLogInOfAReturningOrNewUser()
+        {
+            OpenLoginPage();
+            Assert.Contains("IntroPageii", TestApp.Do("", "tap Sign Up"));
+
+            // A returning user's product has an activity summary; a new account's (0551000003) has none.
+            TestApp.Start();
+            App.Database.DeleteAll<UserInfo>();
+            App.Database.Insert(new UserInfo { MobileNumber = "0551000001" });
+            App.Database.InsertOrReplace(new Setting { Key = "access_token", Value = "token-amina" });
+            Assert.Contains("LoginPage", TestApp.Do("", "tap Log In"));
+            App.Database.DeleteAll<UserInfo>();
+            App.Database.Insert(new UserInfo { MobileNumber = "0551000003" });
+            App.Database.InsertOrReplace(new Setting { Key = "access_token", Value = "token-sara" });
+            Assert.Contains("InitializePage", TestApp.Do("", "back", "tap Log In"));
+        }
+
+        [Fact]
         public void UnconfirmedEmailIsVerifiedByTheServersCode()
         {
             OpenLoginPage();
@@ -54,7 +73,13 @@ namespace VelreRex.Tests
             Assert.Contains("[toast] The verification code is wrong.", screen);
             Assert.Contains("EmailVerificationPage", ConsoleScreen.Render());
 
-            TestApp.Do("", "type char_1 2", "type char_2 4", "type char_3 6", "type char_4 8", "type char_5 0");
+            screen = TestApp.Do("", "tap Resend Code");
+            Assert.Contains("[toast] A new code was sent to sara@example.com.", screen);
+            var code = System.Text.RegularExpressions.Regex.Match(screen, @"\[mail\] to sara@example.com: your verification code is (\d{5})").Groups[1].Value;
+            Assert.Contains("[toast] The verification code is wrong.", TestApp.Do("", "type char_1 2", "type char_2 4", "type char_3 6", "type char_4 8", "type char_5 0"));
+
+            // The fifth box verifies when it changes; if it already shows the new code's digit, Verify is tapped.
+            TestApp.Do("", code.Select((c, i) => "type char_" + (i + 1) + " " + c).Concat(code[4] == '0' ? new[] { "tap Verify" } : new string[0]).ToArray());
             Assert.StartsWith("MainPage", ConsoleScreen.Render());
             Assert.Equal("True", App.Database.Find<Setting>("email_confirmed").Value);
         }

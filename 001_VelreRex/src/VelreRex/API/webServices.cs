@@ -41,6 +41,7 @@ namespace VelreRex.API
             var user = JsonConvert.DeserializeObject<UserInfo>(await response.Content.ReadAsStringAsync());
             App.Database.DeleteAll<UserInfo>();
             App.Database.Insert(user);
+            App.UserCache = user;
             return user;
         }
 

@@ -24,7 +24,7 @@ namespace VelreRex
                 var refind = await webServices.getProductAsync() as Models.LEOProducts;
                 await LEOServices.refreshProducts();
                 hud.Dismiss();
-                if(refind.isUserExist == false){
+                if(refind == null || refind.isUserExist == false){
                     await this.Navigation.PushAsync(new IntroPageii());
                 }else{
                     hud.Show("Detecting current product and plans...");
