@@ -239,6 +239,8 @@ namespace Xamarin.Forms
 			var text = Text(e);
 			if (text != null)
 				sb.Append(" \"").Append(text).Append('"');
+			if (e is Page page && page.BackgroundImage != null)
+				sb.Append(' ').Append(page.BackgroundImage);
 			if (e is InputView input && input.Text == null && input.Placeholder != null)
 				sb.Append(" (").Append(input.Placeholder).Append(')');
 			if (e is Image image && image.Source != null)

@@ -30,7 +30,11 @@ namespace VelreRex.Tests
             var screen = TestApp.Do("", "item listView 2");
 
             Assert.Contains("Available Plans", screen);
-            Assert.NotEmpty(App.Database.Table<AvailablePlan>().ToList());
+            Assert.Contains("[0] Basic 9.99\n", screen.Replace("\r", ""));
+            Assert.Contains("[1] Gold 19.99", screen);
+            Assert.Equal(2, App.Database.Table<AvailablePlan>().Count());
+            Assert.Contains("Label \"Journey 12: step 3 of 10\"", TestApp.Do("", "back", "item listView 4"));
+            Assert.Contains("PlanPotential \"Plan Potential\" plan_frame4.png", TestApp.Do("", "back", "item listView 3"));
             Assert.Contains("Address Book", TestApp.Do("", "back", "item listView 5"));
         }
 

@@ -8,7 +8,7 @@ namespace VelreRex
         public ActivityTracker(LEOJourney journey)
         {
             this.Title = "Activity Tracker";
-            this.Content = new Label { Text = journey.ToString() };
+            this.Content = new Label { Text = journey.message };
         }
     }
 }

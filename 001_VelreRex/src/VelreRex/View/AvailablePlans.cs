@@ -1,5 +1,7 @@
 namespace VelreRex
 {
+    using System.Linq;
+    using Models;
     using Xamarin.Forms;
 
     public class AvailablePlans : ContentPage
@@ -7,6 +9,7 @@ namespace VelreRex
         public AvailablePlans()
         {
             this.Title = "Available Plans";
+            this.Content = new ListView { ItemsSource = App.Database.Table<AvailablePlan>().ToList().Select(p => p.name + " " + p.price) };
         }
     }
 }
