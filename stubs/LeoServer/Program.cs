@@ -77,6 +77,7 @@ public static class Server
 
         Map("GET", "/ai_get_cancel_status/{mobile}/{token}/{pgid}", (user, http, body) => Found(Arg("cancel_status", http)));
         app.MapGet("/resources/{id}", (string id) => data["resources"][id] == null ? Results.NotFound() : Results.Bytes(Convert.FromBase64String((string)data["resources"][id]), "image/png"));
+        Map("GET", "/ai_get_contacts/{mobile}/{token}", (user, http, body) => Results.Json(Of("contacts", user) ?? new JsonArray()));
         JsonNode Contact(JsonNode user, JsonNode body) => Of("contacts", user).AsArray().FirstOrDefault(c => (int)c["contact_id"] == (int)body["contact_id"]);
         Map("POST", "/ai_move_all_contacts/{mobile}/{token}", (user, http, body) =>
         {

@@ -7,6 +7,8 @@ namespace Xamarin.Essentials
     {
         public static string Get(string key, string defaultValue) => CrossSettings.Current.GetValueOrDefault(key, defaultValue);
 
+        public static void Set(string key, string value) => CrossSettings.Current.AddOrUpdateValue(key, value);
+
         public static bool Get(string key, bool defaultValue) => bool.Parse(CrossSettings.Current.GetValueOrDefault(key, defaultValue.ToString()));
     }
 }

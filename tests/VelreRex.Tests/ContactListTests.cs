@@ -73,7 +73,10 @@ namespace VelreRex.Tests
             Assert.Contains("[1] Sara Haddad", screen);
             Assert.DoesNotContain("Nour", screen);
 
-            Assert.Contains("[hud] " + I18n.strings.all_contact_imported, TestApp.Do(I18n.strings.AllContacts + "\n", "tap Move"));
+            screen = TestApp.Do(I18n.strings.AllContacts + "\n", "tap Move");
+            Assert.Contains("[hud] " + I18n.strings.all_contact_imported, screen);
+            Assert.DoesNotContain("[0]", screen.Substring(screen.LastIndexOf("ListView")));
+            Assert.Equal(0, App.Database.Table<UserContacts>().Count(c => c.IsSkipped));
         }
 
         [Fact]
@@ -107,7 +110,7 @@ namespace VelreRex.Tests
 
         static UserContacts Contact(int id, string given, string total, string numbers, bool skipped = true, bool invited = false)
         {
-            return new UserContacts { Contact_id = id, Given_name = given, TotalName = total, FirstPhoneNumber = numbers.Split(',')[0], PhoneNumbersText = numbers, IsSkipped = skipped, IsInvited = invited };
+            return new UserContacts { Contact_id = id, Given_name = given, ContactName = total, MobileNumber = numbers.Split(',')[0], PhoneNumbersText = numbers, IsSkipped = skipped, IsInvited = invited };
         }
     }
 }

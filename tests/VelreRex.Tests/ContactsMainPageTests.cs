@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using ImageCircle.Forms.Plugin.Abstractions;
 using Models;
-using Plugin.Settings;
 using Xamarin.Forms;
 using Xunit;
 
@@ -12,57 +11,43 @@ namespace VelreRex.Tests
     public class ContactsMainPageTests
     {
         [Fact]
-        public void EachTabShowsItsContacts()
+        public void EachTabShowsTheContactsTheServersSyncKept()
         {
-            SetUp("Android", Contact(1, "Layla", "Layla Nasser", "0552000001"), Contact(2, "Karim", "Karim Aziz", "0552000002", skipped: false, invited: true, status: Contact_Invitation_Status.Invited),
-                Contact(3, "Sara", "Sara Haddad", "0552000003", invited: true, status: Contact_Invitation_Status.Accepted), Contact(4, "Nour", "Nour Salem", "0552000004", skipped: false));
-            Assert.Equal(new[] { "Nour Salem" }, Shown(TestApp.Do("", "open ContactsMainPage"), "new_tab_list"));
+            // data.json: Amina's contacts, one in each state; the token kept at sign-in gets the server's count, so nothing is imported.
+            SignIn("0551000001", "amina-pass");
+            TestApp.Do("", "open ContactsMainPage");
+            var screen = TestApp.Do("", "tap NEW CONTACT");
+            Assert.DoesNotContain("[hud] Syncing Contacts", screen);
+            Assert.Equal(new[] { "Nour Salem" }, Shown(screen, "new_tab_list"));
             Assert.Equal(new[] { "Sara Haddad" }, Shown(TestApp.Do("", "tap LEO"), "leo_tab_list"));
-            var screen = TestApp.Do("", "tap INVITE");
+            screen = TestApp.Do("", "tap INVITE");
             Assert.Equal(new[] { "Layla Nasser" }, Shown(screen, "invite_tab_list"));
             Assert.Contains("SearchBar #searchBar", screen);
             Assert.Equal(new[] { "Karim Aziz" }, Shown(TestApp.Do("", "tap FOLLOW UP"), "follow_up_tab_list"));
             Assert.Equal(new[] { "Sara Haddad" }, Shown(TestApp.Do("", "tap JOINED"), "joined_tab_list"));
             screen = TestApp.Do("", "tap IGNORED");
-            Assert.Equal(new[] { "Layla Nasser", "Sara Haddad" }, Shown(screen, "ignore_tab_list"));
+            Assert.Equal(new[] { "Layla Nasser" }, Shown(screen, "ignore_tab_list"));
             Assert.DoesNotContain("SearchBar", screen);
             var page = Page();
             Assert.Equal(1, page.FindByName<StackLayout>("ignoredTabStack").Opacity);
             Assert.Equal(.5, page.FindByName<StackLayout>("inviteTabStack").Opacity);
+            Assert.Equal("0552000001,0552000011", App.Database.Table<UserContacts>().Single(c => c.Contact_id == 1).PhoneNumbersText);
         }
 
         [Fact]
-        public void NewContactAsksTheServerForTheCountWithTheStoredToken()
+        public void AddressBookIsImportedOnceWhenTheServerHasNoContactsOnSyncAndOnRefresh()
         {
-            SetUp("Android");
-            string import = null;
-            MessagingCenter.Subscribe<ContactsMainPage, LoadMessage>(this, "LoadImportData", (page, message) => import = message.tab);
-            CrossSettings.Current.AddOrUpdateValue("token", "token-amina");
-            TestApp.Do("", "open ContactsMainPage");
-            Assert.DoesNotContain("[hud] Syncing Contacts", TestApp.Do("", "tap NEW CONTACT"));
-            Assert.Null(import);
-
-            CrossSettings.Current.AddOrUpdateValue("token", "token-omar");
-            var screen = TestApp.Do("", "tap NEW CONTACT");
-            MessagingCenter.Unsubscribe<ContactsMainPage, LoadMessage>(this, "LoadImportData");
-            if (NetworkManager.Instance.IsNetworkConnected())
-            {
-                Assert.Contains("[hud] Syncing Contacts", screen);
-                Assert.Equal("No", import);
-            }
-        }
-
-        [Fact]
-        public void SyncLoadsTheAddressBookOnceAndRefreshesTheShownTab()
-        {
-            SetUp("Android", Contact(1, "Layla", "Layla Nasser", "0552000001", skipped: false));
+            SignIn("0551000002", "omar-pass");
             var book = Path.Combine(Host.Startup.DataFolder, "contacts.json");
-            File.WriteAllText(book, "[{ \"Given_name\": \"Layla\", \"TotalName\": \"Layla Nasser\", \"FirstPhoneNumber\": \"0552000001\", \"PhoneNumbersText\": \"0552000001\" }," +
-                "{ \"Given_name\": \"Karim\", \"TotalName\": \"Karim Aziz\", \"FirstPhoneNumber\": \"0552000002\", \"PhoneNumbersText\": \"0552000002\" }]");
-            Assert.Equal(new[] { "Layla Nasser" }, Shown(TestApp.Do("", "open ContactsMainPage"), "new_tab_list"));
+            File.WriteAllText(book, "[{ \"Given_name\": \"Layla\", \"ContactName\": \"Layla Nasser\", \"MobileNumber\": \"0552000001\", \"PhoneNumbersText\": \"0552000001\" }," +
+                "{ \"Given_name\": \"Karim\", \"ContactName\": \"Karim Aziz\", \"MobileNumber\": \"0552000002\", \"PhoneNumbersText\": \"0552000002\" }]");
+            TestApp.Do("", "open ContactsMainPage");
+            var screen = TestApp.Do("", "tap NEW CONTACT");
+            Assert.Contains("[hud] Syncing Contacts", screen);
+            Assert.Equal(new[] { "Karim Aziz", "Layla Nasser" }, Shown(screen, "new_tab_list"));
             Assert.Equal(new[] { "Karim Aziz", "Layla Nasser" }, Shown(TestApp.Do("", "tap Sync"), "new_tab_list"));
 
-            File.WriteAllText(book, "[{ \"Given_name\": \"Adam\", \"TotalName\": \"Adam Rami\", \"FirstPhoneNumber\": \"0552000005\", \"PhoneNumbersText\": \"0552000005\" }]");
+            File.WriteAllText(book, "[{ \"Given_name\": \"Adam\", \"ContactName\": \"Adam Rami\", \"MobileNumber\": \"0552000005\", \"PhoneNumbersText\": \"0552000005\" }]");
             var list = Page().FindByName<ListView>("new_tab_list");
             UiLoop.Run(() => list.BeginRefresh());
             Assert.Equal(new[] { "Adam Rami", "Karim Aziz", "Layla Nasser" }, Shown(ConsoleScreen.Render(), "new_tab_list"));
@@ -73,7 +58,7 @@ namespace VelreRex.Tests
         [Fact]
         public void ChoosingACountryShowsItsDecryptedFlagAndDialCode()
         {
-            SetUp("Android");
+            SignIn("0551000001", "amina-pass");
             TestApp.Do("", "open ContactsMainPage", "tap INVITE");
             Assert.Contains("[3] Egypt", TestApp.Do("", "tap +"));
             var screen = TestApp.Do("", "pick countryPicker 3");
@@ -89,54 +74,52 @@ namespace VelreRex.Tests
         [Fact]
         public void SearchFindsByNameOrNumberAndAnEmptiedBoxReloadsTheTab()
         {
-            SetUp("Android", Contact(1, "Layla", "Layla Nasser", "0552000001"), Contact(2, "Karim", "Karim Aziz", "0552000002"), Contact(3, "Sara", "Sara Haddad", "0552000003", invited: true));
-            TestApp.Do("", "open ContactsMainPage", "tap INVITE");
-            Assert.Equal(new[] { "Karim Aziz" }, Shown(TestApp.Do("", "type searchBar kar"), "invite_tab_list"));
+            SignIn("0551000001", "amina-pass");
+            TestApp.Do("", "open ContactsMainPage", "tap NEW CONTACT", "tap INVITE");
+            Assert.Equal(new[] { "Layla Nasser" }, Shown(TestApp.Do("", "type searchBar lay"), "invite_tab_list"));
             Assert.Equal(new[] { "Layla Nasser" }, Shown(TestApp.Do("", "type searchBar 0552000001"), "invite_tab_list"));
-            Assert.Equal(new[] { "Layla Nasser" }, Shown(TestApp.Do("", "type searchBar ka"), "invite_tab_list"));
-            Assert.Equal(new[] { "Karim Aziz", "Layla Nasser" }, Shown(TestApp.Do("", "type searchBar"), "invite_tab_list"));
+            Assert.Empty(Shown(TestApp.Do("", "type searchBar nour"), "invite_tab_list"));
+            Assert.Empty(Shown(TestApp.Do("", "type searchBar la"), "invite_tab_list"));
+            Assert.Equal(new[] { "Layla Nasser" }, Shown(TestApp.Do("", "type searchBar"), "invite_tab_list"));
         }
 
         [Fact]
-        public void ListActionsDoWhatContactInviteAndContactIgnoreDo()
+        public void ListActionsResendMoveAllBackAndDelete()
         {
-            SetUp("Android", Contact(1, "Layla", "Layla Nasser", "0552000001,0552000011", invited: true, status: Contact_Invitation_Status.Invited),
-                Contact(2, "Karim", "Karim Aziz", "0552000002"));
-            TestApp.Do("", "open ContactsMainPage", "tap FOLLOW UP");
+            SignIn("0551000001", "amina-pass");
+            TestApp.Do("", "open ContactsMainPage", "tap NEW CONTACT", "tap FOLLOW UP");
             var screen = TestApp.Do("", "action follow_up_tab_list 0 Resend");
-            Assert.Contains("[sms] 0552000011: " + I18n.strings.leo_mobile_app_des + GlobalConstants.SMSLink + "amina/", screen);
-            Assert.Empty(Shown(screen, "follow_up_tab_list"));
+            Assert.Contains("[sms] 0552000002: " + I18n.strings.leo_mobile_app_des + GlobalConstants.SMSLink + "amina/", screen);
+            Assert.Equal(new[] { "Karim Aziz" }, Shown(screen, "follow_up_tab_list"));
+            Assert.Equal(2, App.Database.Table<UserContacts>().Single(c => c.Contact_id == 2).InvitationCount);
 
-            TestApp.Do("", "tap INVITE");
-            screen = TestApp.Do(I18n.strings.OK + "\n", "action invite_tab_list 0 Delete");
+            TestApp.Do("", "tap IGNORED");
+            Assert.Contains("[phone] dial 0552000011", TestApp.Do("", "action ignore_tab_list 0 More"));
+            screen = TestApp.Do(I18n.strings.AllContacts + "\n", "action ignore_tab_list 0 Move");
+            Assert.Contains("[hud] " + I18n.strings.all_contact_imported, screen);
+            Assert.Empty(Shown(screen, "ignore_tab_list"));
+            Assert.Equal(0, App.Database.Table<UserContacts>().Count(c => c.IsSkipped));
+
+            TestApp.Do("", "tap FOLLOW UP");
+            screen = TestApp.Do(I18n.strings.OK + "\n", "action follow_up_tab_list 0 Delete");
             Assert.Contains("[hud] " + I18n.strings.contact_deleted, screen);
-            Assert.Contains("#invite_count \"Total: 0\"", screen);
-
-            SetUp("Android", Contact(1, "Layla", "Layla Nasser", "0552000001"));
-            TestApp.Do("", "open ContactsMainPage", "tap IGNORED");
-            Assert.Contains("[phone] dial 0552000001", TestApp.Do("", "action ignore_tab_list 0 More"));
-            Assert.Contains("[hud] " + I18n.strings.all_contact_imported, TestApp.Do(I18n.strings.AllContacts + "\n", "action ignore_tab_list 0 Move"));
+            Assert.Empty(Shown(screen, "follow_up_tab_list"));
+            Assert.Null(App.Database.Table<UserContacts>().FirstOrDefault(c => c.Contact_id == 2));
         }
 
-        // Amina as the stored user, and only the given contacts in the app's database.
-        static void SetUp(string platform, params UserContacts[] contacts)
+        // A LeoServer as data.json ships it, and the user signed in through LoginPage with no contacts in the app's database.
+        static void SignIn(string mobile, string password)
         {
-            TestApp.Start(platform);
+            TestApp.NewServer();
+            TestApp.Start();
             App.Database.DeleteAll<UserInfo>();
-            App.Database.Insert(new UserInfo { MobileNumber = "0551000001", UserName = "amina", TokenID = "token-amina" });
-            App.Database.InsertOrReplace(new Setting { Key = "access_token", Value = "token-amina" });
             App.Database.DeleteAll<UserContacts>();
-            App.Database.InsertAll(contacts);
-        }
-
-        static UserContacts Contact(int id, string given, string total, string numbers, bool skipped = true, bool invited = false, Contact_Invitation_Status status = Contact_Invitation_Status.NotInvited)
-        {
-            return new UserContacts { Contact_id = id, Given_name = given, TotalName = total, FirstPhoneNumber = numbers.Split(',')[0], PhoneNumbersText = numbers, IsSkipped = skipped, IsInvited = invited, ContactInvitationStatus = status };
+            TestApp.Do("", "tap Log In", "type username " + mobile, "type password " + password, "tap Log In");
         }
 
         static ContactsMainPage Page()
         {
-            return Application.Current.MainPage.Navigation.NavigationStack.OfType<ContactsMainPage>().Last();
+            return ((MainPage)Application.Current.MainPage).Detail.Navigation.NavigationStack.OfType<ContactsMainPage>().Last();
         }
 
         // The items of the named list on the screen printed last.

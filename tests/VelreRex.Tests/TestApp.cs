@@ -12,18 +12,22 @@ namespace VelreRex.Tests
     // The run's LeoServer (in-process, on a free loopback port) and the head's start-up, as the program starts them.
     public static class TestApp
     {
-        public static readonly string Server;
-
         static TestApp()
+        {
+            Environment.SetEnvironmentVariable("VELREREX_DATA", Directory.CreateTempSubdirectory("velrerex").FullName);
+            NewServer();
+            Host.Startup.Init();
+        }
+
+        // A LeoServer holding data.json's state as it ships, made the app's server.
+        public static void NewServer()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            Server = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+            var server = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
             listener.Stop();
-            Environment.SetEnvironmentVariable("VELREREX_SERVER", Server);
-            Environment.SetEnvironmentVariable("VELREREX_DATA", Directory.CreateTempSubdirectory("velrerex").FullName);
-            LeoServer.Server.Start(Server);
-            Host.Startup.Init();
+            Environment.SetEnvironmentVariable("VELREREX_SERVER", server);
+            LeoServer.Server.Start(server);
         }
 
         // Starts the app as Program.Main does, on the given platform.

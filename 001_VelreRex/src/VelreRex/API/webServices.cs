@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using Models;
 using Newtonsoft.Json;
 using Plugin.DeviceInfo;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace VelreRex.API
@@ -56,6 +57,7 @@ namespace VelreRex.API
             if (response.access_token != null)
             {
                 App.Database.InsertOrReplace(new Setting { Key = "access_token", Value = response.access_token });
+                Preferences.Set("token", response.access_token);
                 App.Database.DeleteAll<UserInfo>();
                 App.Database.Insert(new UserInfo { MobileNumber = user.UserName });
             }

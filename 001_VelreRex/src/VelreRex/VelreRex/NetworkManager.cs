@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Models;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Plugin.Connectivity;
 using VelreRex.API;
 
@@ -27,6 +30,26 @@ namespace VelreRex
         {
             var response = await ServerRequest.Send("ai_move_all_contacts", new { is_skipped });
             return response.IsSuccessStatusCode ? 1 : 0;
+        }
+
+        // The signed-in user's contacts as the server keeps them, with their invitation state.
+        public async Task<List<UserContacts>> GetUserContacts()
+        {
+            var response = await ServerRequest.Send("ai_get_contacts");
+            if (!response.IsSuccessStatusCode)
+                return new List<UserContacts>();
+            return JArray.Parse(await response.Content.ReadAsStringAsync()).Select(c => new UserContacts
+            {
+                Contact_id = (int)c["contact_id"],
+                ContactName = (string)c["name"],
+                Given_name = ((string)c["name"]).Split(' ')[0],
+                MobileNumber = c["phone_numbers"].Values<string>().First(),
+                PhoneNumbersText = string.Join(",", c["phone_numbers"].Values<string>()),
+                IsSkipped = (bool)c["is_skipped"],
+                IsInvited = (int)c["status"] != (int)Contact_Invitation_Status.NotInvited,
+                ContactInvitationStatus = (Contact_Invitation_Status)(int)c["status"],
+                InvitationCount = (int)c["retry_count"]
+            }).ToList();
         }
 
         public Task<ContactResult> DeleteRejectedContact(int contact_id)

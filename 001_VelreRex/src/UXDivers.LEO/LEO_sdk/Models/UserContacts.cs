@@ -42,10 +42,6 @@ namespace Models
 
 		public string Given_name { get; set; }
 
-		public string TotalName { get; set; }
-
-		public string FirstPhoneNumber { get; set; }
-
 		public string PhoneNumbersText { get; set; }
 
 		public List<PhoneNumber> PhoneNumbers
@@ -59,8 +55,6 @@ namespace Models
 
 		public Contact_Invitation_Status ContactInvitationStatus { get; set; }
 
-		public int InviteRetryCount { get; set; }
-
 		[Ignore]
 		public UserProperty properties { get; set; }
 
@@ -69,14 +63,14 @@ namespace Models
 		public void DecryptContactsData(VelreRex.EncryptDecryptService service)
 		{
 			Given_name = service.Decrypt(Given_name);
-			TotalName = service.Decrypt(TotalName);
-			FirstPhoneNumber = service.Decrypt(FirstPhoneNumber);
+			ContactName = service.Decrypt(ContactName);
+			MobileNumber = service.Decrypt(MobileNumber);
 			PhoneNumbersText = service.Decrypt(PhoneNumbersText);
 		}
 
 		public override string ToString()
 		{
-			return TotalName;
+			return ContactName;
 		}
         
 		public static void UpdateUserContactStatus(string number, string status)

@@ -34,6 +34,9 @@ namespace VelreRex
 		{
 			InitializeComponent();
 			MessagingCenter.Subscribe<Object, LoadMessage>(this, "LoadData", (sender, message) => OnRefreshTab(message));
+			MessagingCenter.Subscribe<ContactsMainPage, LoadMessage>(this, "LoadImportData", (sender, message) => GetContacts(ImportSource.None));
+			MessagingCenter.Subscribe<ContactsMainPage>(this, "LoadLimitContacts", sender => OnLoadLimitContacts());
+			MessagingCenter.Subscribe<ContactsMainPage>(this, "loadSavedTotalContact", sender => OnOfflineMode());
 			UpdateNewTabContacts();
 		}
 
@@ -41,6 +44,9 @@ namespace VelreRex
 		{
 			InitializeComponent();
 			MessagingCenter.Subscribe<Object, LoadMessage>(this, "LoadData", (sender, message) => OnRefreshTab(message));
+			MessagingCenter.Subscribe<ContactsMainPage, LoadMessage>(this, "LoadImportData", (sender, message) => GetContacts(ImportSource.None));
+			MessagingCenter.Subscribe<ContactsMainPage>(this, "LoadLimitContacts", sender => OnLoadLimitContacts());
+			MessagingCenter.Subscribe<ContactsMainPage>(this, "loadSavedTotalContact", sender => OnOfflineMode());
 			UpdateNewTabContacts();
 		}
 
@@ -337,7 +343,7 @@ namespace VelreRex
 
 		async private void Resend(object sender, EventArgs e)
 		{
-			await ContactInviteActions.Invite(this, follow_up_tab_list, sender);
+			await ContactInviteActions.Resend(this, sender);
 			UpdateFollowUpContacts();
 			
 
@@ -832,10 +838,27 @@ namespace VelreRex
 
 		}
 
+		// The server's contacts kept in the app's database, matched by their server id.
+		async void OnLoadLimitContacts()
+		{
+			foreach (var contact in await NetworkManager.Instance.GetUserContacts())
+			{
+				var saved = App.Database.Table<UserContacts>().FirstOrDefault(c => c.Contact_id == contact.Contact_id);
+				if (saved == null)
+					App.Database.Insert(contact);
+				else
+				{
+					contact.ID = saved.ID;
+					App.Database.Update(contact);
+				}
+			}
+			OnReloadActiveTab();
+		}
+
 		async System.Threading.Tasks.Task GetContacts(ImportSource source)
 		{
 			foreach (var contact in await DependencyService.Get<IPoneContacts>().GetContacts())
-				if (App.Database.Table<UserContacts>().FirstOrDefault(c => c.FirstPhoneNumber == contact.FirstPhoneNumber) == null)
+				if (App.Database.Table<UserContacts>().FirstOrDefault(c => c.MobileNumber == contact.MobileNumber) == null)
 					App.Database.Insert(contact);
 			OnSyncCompleted();
 		}
@@ -879,6 +902,7 @@ namespace VelreRex
 		async void MoveContacts()
 		{
 			await ContactIgnoreActions.Move(this);
+			OnReloadActiveTab();
 		}
 
 		void UpdateUIForOfflineMode()

@@ -22,6 +22,7 @@ namespace VelreRex
         private async void Move(object sender, EventArgs e)
         {
             await ContactIgnoreActions.Move(this);
+            OnAppearing();
         }
 
         protected override async void OnAppearing()

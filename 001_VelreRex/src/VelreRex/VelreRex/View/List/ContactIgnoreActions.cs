@@ -22,6 +22,7 @@ namespace VelreRex
                     foreach (UserContacts contact in ignoreContacts)
                     {
                         contact.IsSkipped = false;
+                        App.Database.Update(contact);
                     }
                     hud.Show(null, I18n.strings.all_contact_imported, MaskType.Clear);
                     hud.Dismiss();
@@ -45,8 +46,8 @@ namespace VelreRex
             }
             else
             {
-                string action = await App.Current.MainPage.DisplayActionSheet(I18n.strings.DoYouWantTo, I18n.strings.cancel, null, ignoreContact.FirstPhoneNumber);
-                if (action == ignoreContact.FirstPhoneNumber)
+                string action = await App.Current.MainPage.DisplayActionSheet(I18n.strings.DoYouWantTo, I18n.strings.cancel, null, ignoreContact.MobileNumber);
+                if (action == ignoreContact.MobileNumber)
                 {
                     if (ignoreContact.PhoneNumbers != null && ignoreContact.PhoneNumbers.Count() > 0)
                     {

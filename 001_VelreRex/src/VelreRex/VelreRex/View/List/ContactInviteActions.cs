@@ -40,8 +40,8 @@ namespace VelreRex
                     }
                     else
                     {
-                        string action = await page.DisplayActionSheet(I18n.strings.DoYouWantTo, I18n.strings.cancel, null, contactRem.FirstPhoneNumber);
-                        if (action == contactRem.FirstPhoneNumber)
+                        string action = await page.DisplayActionSheet(I18n.strings.DoYouWantTo, I18n.strings.cancel, null, contactRem.MobileNumber);
+                        if (action == contactRem.MobileNumber)
                         {
                             if (contactRem.PhoneNumbers != null && contactRem.PhoneNumbers.Count() > 0)
                             {
@@ -57,7 +57,7 @@ namespace VelreRex
                                         access_token = userDetail.TokenID,
                                         contact_id = contactRem.Contact_id,
                                         status = 1,
-                                        retry_count = contactRem.InviteRetryCount
+                                        retry_count = contactRem.InvitationCount
                                     };
                                     var result = await NetworkManager.Instance.ChangeRemoteContactStatus(request);
 
@@ -79,6 +79,34 @@ namespace VelreRex
 
             }
 
+        }
+
+        // FOLLOW UP's Resend: the invitation sent again as Invite sends it on this platform; the contact stays, its retry count raised.
+        public static async Task Resend(Page page, object sender)
+        {
+            var contact = (UserContacts)((MenuItem)sender).CommandParameter;
+            var user_detail = App.Database.Table<UserInfo>().FirstOrDefault();
+            if (Device.RuntimePlatform == Device.Android)
+            {
+                foreach (var cPhone in contact.PhoneNumbers)
+                    DependencyService.Get<IPhoneDialerService>().OpenPhoneMessage(cPhone.Number, I18n.strings.leo_mobile_app_des + GlobalConstants.SMSLink + user_detail.UserName + "/");
+            }
+            else if (await page.DisplayActionSheet(I18n.strings.DoYouWantTo, I18n.strings.cancel, null, contact.MobileNumber) == contact.MobileNumber && CrossMessaging.Current.SmsMessenger.CanSendSms)
+                CrossMessaging.Current.SmsMessenger.SendSms(contact.PhoneNumbers.FirstOrDefault().Number, I18n.strings.leo_mobile_app);
+            else
+                return;
+            var request = new CommunicationStatus()
+            {
+                access_token = user_detail.TokenID,
+                contact_id = contact.Contact_id,
+                status = (int)Contact_Invitation_Status.Invited,
+                retry_count = contact.InvitationCount + 1
+            };
+            if ((await NetworkManager.Instance.ChangeRemoteContactStatus(request)).IsSuccessful)
+            {
+                contact.InvitationCount = request.retry_count;
+                App.Database.Update(contact);
+            }
         }
 
         public static async Task Delete(Page page, ListView contactList, Label invite_count, object sender)
@@ -119,7 +147,7 @@ namespace VelreRex
         public static void GetUserContactByQuery(ListView contactList, string text)
         {
             IEnumerable<UserContacts> result;
-            var query = App.Database.Table<UserContacts>().OrderBy(c => c.Given_name).Where(c => c.IsSkipped == true && c.IsInvited == false && c.FirstPhoneNumber != "");
+            var query = App.Database.Table<UserContacts>().OrderBy(c => c.Given_name).Where(c => c.IsSkipped == true && c.IsInvited == false && c.MobileNumber != "");
             if (string.IsNullOrEmpty(text))
             {
                 result = query;
@@ -127,9 +155,9 @@ namespace VelreRex
             else
             {
                 if(char.IsDigit(text[0]))
-                    result = query.Where((o) => o.FirstPhoneNumber.Contains(text));
+                    result = query.Where((o) => o.MobileNumber.Contains(text));
                 else
-                    result = query.Where((o) => o.TotalName.ToLower().Contains(text.ToLower()));
+                    result = query.Where((o) => o.ContactName.ToLower().Contains(text.ToLower()));
             }
             contactList.ItemsSource = result.ToList();
         }
@@ -145,8 +173,8 @@ namespace VelreRex
             }
             else
             {
-                string action = await App.Current.MainPage.DisplayActionSheet(I18n.strings.DoYouWantTo, I18n.strings.cancel, null, inviteContact.FirstPhoneNumber);
-                if (action == inviteContact.FirstPhoneNumber)
+                string action = await App.Current.MainPage.DisplayActionSheet(I18n.strings.DoYouWantTo, I18n.strings.cancel, null, inviteContact.MobileNumber);
+                if (action == inviteContact.MobileNumber)
                 {
                     if (inviteContact.PhoneNumbers != null && inviteContact.PhoneNumbers.Count() > 0)
                     {
