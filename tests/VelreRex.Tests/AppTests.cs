@@ -118,7 +118,7 @@ namespace VelreRex.Tests
             foreach (var key in new[] { "access_token", "first_name", "email", "profile_pic", "system_lang" })
                 App.Database.Delete<Setting>(key);
             App.Database.DeleteAll<ResourceFile>();
-            TestApp.Do("", "tap Log In", "type username 0551000001", "type password amina-pass", "tap Log In");
+            TestApp.LogIn("0551000001", "amina-pass");
             Assert.Equal(new[] { "Amina", GlobalConstants.Resourceurl + "101" }, new[] { App.Database.Find<Setting>("first_name").Value, App.Database.Find<Setting>("profile_pic").Value });
             Assert.Null(App.Database.Find<ResourceFile>(GlobalConstants.Resourceurl + "101"));
 
@@ -140,7 +140,7 @@ namespace VelreRex.Tests
         static string LogInAgain(string mobile, string password)
         {
             TestApp.Start();
-            var printed = TestApp.Do("", "tap Log In", "type username " + mobile, "type password " + password, "tap Log In");
+            var printed = TestApp.LogIn(mobile, password);
             Assert.StartsWith("MainPage", ConsoleScreen.Render());
             return printed;
         }

@@ -114,7 +114,7 @@ namespace VelreRex.Tests
             TestApp.Start();
             App.Database.DeleteAll<UserInfo>();
             App.Database.DeleteAll<UserContacts>();
-            TestApp.Do("", "tap Log In", "type username " + mobile, "type password " + password, "tap Log In");
+            TestApp.LogIn(mobile, password);
         }
 
         static ContactsMainPage Page()

@@ -37,6 +37,12 @@ namespace VelreRex.Tests
             return UiLoop.Run(() => new App());
         }
 
+        // Logs in from the start's MarketingPage through LoginPage; returns what the screen printed.
+        public static string LogIn(string mobile, string password)
+        {
+            return Do("", "tap Log In", "type username " + mobile, "type password " + password, "tap Log In");
+        }
+
         // Runs console-screen commands, answering dialogs from the given lines; returns what the screen printed.
         public static string Do(string answers, params string[] commands)
         {

@@ -41,13 +41,8 @@ namespace VelreRex
 		}
 
 		public ContactsMainPage(string tabName)
+			: this()
 		{
-			InitializeComponent();
-			MessagingCenter.Subscribe<Object, LoadMessage>(this, "LoadData", (sender, message) => OnRefreshTab(message));
-			MessagingCenter.Subscribe<ContactsMainPage, LoadMessage>(this, "LoadImportData", (sender, message) => GetContacts(ImportSource.None));
-			MessagingCenter.Subscribe<ContactsMainPage>(this, "LoadLimitContacts", sender => OnLoadLimitContacts());
-			MessagingCenter.Subscribe<ContactsMainPage>(this, "loadSavedTotalContact", sender => OnOfflineMode());
-			UpdateNewTabContacts();
 		}
 
 		async public void NewTab(object sender, System.EventArgs e)
