@@ -32,6 +32,8 @@ namespace VelreRex.Tests
             Assert.Equal(1, page.FindByName<StackLayout>("ignoredTabStack").Opacity);
             Assert.Equal(.5, page.FindByName<StackLayout>("inviteTabStack").Opacity);
             Assert.Equal("0552000001,0552000011", App.Database.Table<UserContacts>().Single(c => c.Contact_id == 1).PhoneNumbersText);
+            Assert.Equal(new[] { "Nour Salem" }, Shown(TestApp.Do("", "tap NEW CONTACT"), "new_tab_list"));
+            Assert.Equal(1, page.FindByName<StackLayout>("newTabStack").Opacity);
         }
 
         [Fact]

@@ -42,6 +42,10 @@ namespace Models
 
 		public string Given_name { get; set; }
 
+		public string TotalName { get; set; }
+
+		public string FirstPhoneNumber { get; set; }
+
 		public string PhoneNumbersText { get; set; }
 
 		public List<PhoneNumber> PhoneNumbers
@@ -54,6 +58,8 @@ namespace Models
 		public bool IsInvited { get; set; }
 
 		public Contact_Invitation_Status ContactInvitationStatus { get; set; }
+
+		public int InviteRetryCount { get; set; }
 
 		[Ignore]
 		public UserProperty properties { get; set; }

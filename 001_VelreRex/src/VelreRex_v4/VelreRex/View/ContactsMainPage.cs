@@ -47,6 +47,28 @@ namespace VelreRex
 
 		async public void NewTab(object sender, System.EventArgs e)
 		{
+			inviteTabContainer.IsVisible = false;
+			contacts_lastsync_date.Text = "";
+			leo_tab_list.IsVisible = false;
+			invite_tab_list.IsVisible = false;
+			follow_up_tab_list.IsVisible = false;
+			joined_tab_list.IsVisible = false;
+			ignore_tab_list.IsVisible = false;
+
+			newTabStack.Opacity = 1;
+			leoTabStack.Opacity = .5;
+			inviteTabStack.Opacity = .5;
+			followUpTabStack.Opacity = .5;
+			joinedTabStack.Opacity = .5;
+			ignoredTabStack.Opacity = .5;
+
+			new_tab_list.IsVisible = true;
+			new_tab_list.Opacity = 0;
+			new_tab_list.TranslationY = 50;
+			new_tab_list.FadeTo(1);
+			new_tab_list.TranslateTo(0, 0);
+			UpdateNewTabContacts();
+
 			if (CrossConnectivity.Current.IsConnected)
 			{
 				if (await App.Database.GetTotalContactCounts() == 0 || App.requiredContact)
