@@ -29,10 +29,13 @@ namespace VelreRex.Tests
             Assert.DoesNotContain("other.png", printed);
             Assert.Empty(App.downloadItem);
 
-            // JoinedRedirection: the detail goes back to its root and the modal page is popped.
+            // JoinedRedirection: the detail goes back to its root and the modal page is popped, with or without pages pushed.
             StartAndMenuTests.SignIn("0551000002", "token-omar");
-            TestApp.Do("", "item listView 2");
             var main = (MainPage)Application.Current.MainPage;
+            TestApp.Do("", "item listView 28");
+            UiLoop.Run(() => MessagingCenter.Send(new JoinedRedirectionMessage(), GlobalConstants.JoinedRedirection));
+            Assert.Empty(main.Navigation.ModalStack);
+            TestApp.Do("", "item listView 2");
             UiLoop.Run(() => main.Detail.Navigation.PushAsync(new ErrorPage()));
             UiLoop.Run(() => main.Navigation.PushModalAsync(new NavigationPage(new ErrorPage())));
             UiLoop.Run(() => MessagingCenter.Send(new JoinedRedirectionMessage(), GlobalConstants.JoinedRedirection));
@@ -70,10 +73,8 @@ namespace VelreRex.Tests
             UiLoop.Run(() =>
             {
                 App.UserCache = new UserInfo { FirstName = "Amina", Email = "null", ProfilePic = "null", CurrLang = "null" };
-                App.Database.Insert(new Setting { Key = "server_ip", Value = "" });
                 App.server_uri = "http://a/";
                 App.server_uri = "http://b/";
-                App.Database.Insert(new Setting { Key = "access_token", Value = "" });
                 App.UserAccessToken = "token-1";
                 App.UserAccessToken = "token-2";
                 App.CurLangCode = "ar";
@@ -90,11 +91,11 @@ namespace VelreRex.Tests
                 App.VideoRotate = true;
                 App.VideoRotate = false;
             });
-            Assert.Equal("http://a/", Value("server_ip"));
-            Assert.Equal("token-1", Value("access_token"));
-            Assert.Equal("ar", Value("system_lang"));
-            Assert.Equal("5", Value("sync_interval"));
-            Assert.Equal("00:30:00", Value("cache_validity"));
+            Assert.Equal("http://b/", Value("server_ip"));
+            Assert.Equal("token-2", Value("access_token"));
+            Assert.Equal("en", Value("system_lang"));
+            Assert.Equal("10", Value("sync_interval"));
+            Assert.Equal("01:00:00", Value("cache_validity"));
             Assert.All(new[] { "app_ready", "bg_service_running", "prompt_to_sync_contacts", "is_sync_on", "assessment_locks" }, k => Assert.Equal("True", Value(k)));
             Assert.Equal("False", Value("rotate_video"));
             Assert.Equal(new[] { "Amina", "", "" }, new[] { Value("first_name"), Value("email"), Value("profile_pic") });
@@ -112,7 +113,7 @@ namespace VelreRex.Tests
         [Fact]
         public void ProfileFetchedAtSignInDownloadsTheChangedPicture()
         {
-            // A fresh install: the first log-in keeps the profile and downloads nothing.
+            // A fresh install: the first log-in keeps the profile and downloads its picture.
             TestApp.Start();
             App.Database.DeleteAll<UserInfo>();
             foreach (var key in new[] { "access_token", "first_name", "email", "profile_pic", "system_lang" })
@@ -120,7 +121,7 @@ namespace VelreRex.Tests
             App.Database.DeleteAll<ResourceFile>();
             TestApp.LogIn("0551000001", "amina-pass");
             Assert.Equal(new[] { "Amina", GlobalConstants.Resourceurl + "101" }, new[] { App.Database.Find<Setting>("first_name").Value, App.Database.Find<Setting>("profile_pic").Value });
-            Assert.Null(App.Database.Find<ResourceFile>(GlobalConstants.Resourceurl + "101"));
+            Assert.True(App.Database.Find<ResourceFile>(GlobalConstants.Resourceurl + "101").IsDownloaded);
 
             // Quit, start again (which blanks the kept picture) and log in: the picture is downloaded and shown.
             var printed = LogInAgain("0551000001", "amina-pass");

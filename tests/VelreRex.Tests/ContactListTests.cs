@@ -91,6 +91,7 @@ namespace VelreRex.Tests
             screen = TestApp.Do(I18n.strings.OK + "\n", "action contactList 0 Invite");
             Assert.Contains("[alert] " + I18n.strings.Error + ": Contact not found.", screen);
             Assert.DoesNotContain("[sms]", screen);
+            Assert.Equal(1, App.Database.Table<UserContacts>().Count());
 
             SetUp("Android", "token-wrong", Contact(1, "Layla", "Layla Nasser", "0552000001"));
             TestApp.Do("", "open ContactIgnore");

@@ -19,12 +19,12 @@ namespace VelreRex.Tests
             var screen = TestApp.Do("", "tap NEW CONTACT");
             Assert.DoesNotContain("[hud] Syncing Contacts", screen);
             Assert.Equal(new[] { "Nour Salem" }, Shown(screen, "new_tab_list"));
-            Assert.Equal(new[] { "Sara Haddad" }, Shown(TestApp.Do("", "tap LEO"), "leo_tab_list"));
+            Assert.Equal(new[] { "Huda Karam", "Sara Haddad" }, Shown(TestApp.Do("", "tap LEO"), "leo_tab_list"));
             screen = TestApp.Do("", "tap INVITE");
             Assert.Equal(new[] { "Layla Nasser" }, Shown(screen, "invite_tab_list"));
             Assert.Contains("SearchBar #searchBar", screen);
             Assert.Equal(new[] { "Karim Aziz" }, Shown(TestApp.Do("", "tap FOLLOW UP"), "follow_up_tab_list"));
-            Assert.Equal(new[] { "Sara Haddad" }, Shown(TestApp.Do("", "tap JOINED"), "joined_tab_list"));
+            Assert.Equal(new[] { "Huda Karam", "Sara Haddad" }, Shown(TestApp.Do("", "tap JOINED"), "joined_tab_list"));
             screen = TestApp.Do("", "tap IGNORED");
             Assert.Equal(new[] { "Layla Nasser" }, Shown(screen, "ignore_tab_list"));
             Assert.DoesNotContain("SearchBar", screen);
@@ -67,10 +67,11 @@ namespace VelreRex.Tests
             Assert.Contains("CircleImage (stream)", screen);
             Assert.Contains("LeoFontLabel \"+20\"", screen);
 
-            var flag = (StreamImageSource)((StackLayout)Page().FindByName<LeoPicker>("countryPicker").Content).Children.OfType<CircleImage>().Single().Source;
+            var flag = (StreamImageSource)((StackLayout)((Grid)Page().FindByName<LeoPicker>("countryPicker").Content).Children[1]).Children.OfType<CircleImage>().Single().Source;
             var png = new MemoryStream();
             flag.Stream(CancellationToken.None).Result.CopyTo(png);
             Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.ToArray().Take(4));
+            Assert.Contains("LeoFontLabel \"+971\"", TestApp.Do("", "pick countryPicker 0"));
         }
 
         [Fact]
@@ -83,6 +84,10 @@ namespace VelreRex.Tests
             Assert.Empty(Shown(TestApp.Do("", "type searchBar nour"), "invite_tab_list"));
             Assert.Empty(Shown(TestApp.Do("", "type searchBar la"), "invite_tab_list"));
             Assert.Equal(new[] { "Layla Nasser" }, Shown(TestApp.Do("", "type searchBar"), "invite_tab_list"));
+            // The search bar's cancel button clears it to null.
+            TestApp.Do("", "type searchBar nour");
+            UiLoop.Run(() => Page().FindByName<SearchBar>("searchBar").Text = null);
+            Assert.Equal(new[] { "Layla Nasser" }, Shown(ConsoleScreen.Render(), "invite_tab_list"));
         }
 
         [Fact]

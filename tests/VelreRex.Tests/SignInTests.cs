@@ -59,6 +59,8 @@ namespace VelreRex.Tests
             App.Database.Insert(new UserInfo { MobileNumber = "0551000003" });
             App.Database.InsertOrReplace(new Setting { Key = "access_token", Value = "token-sara" });
             Assert.Contains("InitializePage", TestApp.Do("", "back", "tap Log In"));
+            TestApp.Start("iOS");
+            Assert.Contains("InitializePage", TestApp.Do("", "tap Log In"));
         }
 
         [Fact]

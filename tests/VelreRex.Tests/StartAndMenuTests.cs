@@ -33,6 +33,10 @@ namespace VelreRex.Tests
             Assert.Contains("[0] Basic 9.99\n", screen.Replace("\r", ""));
             Assert.Contains("[1] Gold 19.99", screen);
             Assert.Equal(2, App.Database.Table<AvailablePlan>().Count());
+            // A refused request keeps the stored plans.
+            App.Database.InsertOrReplace(new Setting { Key = "access_token", Value = "token-old" });
+            Assert.Contains("[1] Gold 19.99", TestApp.Do("", "back", "item listView 2"));
+            App.Database.InsertOrReplace(new Setting { Key = "access_token", Value = "token-amina" });
             Assert.Contains("Label \"Journey 12: step 3 of 10\"", TestApp.Do("", "back", "item listView 4"));
             Assert.Contains("PlanPotential \"Plan Potential\" plan_frame4.png", TestApp.Do("", "back", "item listView 3"));
             Assert.Contains("Address Book", TestApp.Do("", "back", "item listView 5"));

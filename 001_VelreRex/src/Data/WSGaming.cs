@@ -13,7 +13,9 @@ namespace Data
 {
 	public static class WSGaming
 	{
-		public static async Task<LEOProducts> GetLEOProducts()
+		static readonly HttpClient myHttpClient = new HttpClient(new ModernHttpClient.NativeMessageHandler());
+
+		public static async Task<LEOProducts> GetLEOProducts(bool retried = false)
 		{
 			var user = UserLogs.GetLogData();
 			LEOProducts leoProduct = new LEOProducts();
@@ -21,7 +23,6 @@ namespace Data
 			{
 				if (CrossConnectivity.Current.IsConnected)
 				{
-					var myHttpClient = new HttpClient(new ModernHttpClient.NativeMessageHandler());
 					var response = await myHttpClient.GetAsync(LEOMobileBankingHelper.Constants.AppWebUrl + "ai_get_products/" + user.MobileNumber + "/" + user.Token);
 
 					if (response.StatusCode == HttpStatusCode.OK)
@@ -36,9 +37,11 @@ namespace Data
 								break;
 							case StatusCode.EXPIRED:
 								{
+									if (retried)
+										throw new Exception(leoProduct.Message);
 									LEOMobileBankingHelper.UserLoggedInState user1 = new LEOMobileBankingHelper.UserLoggedInState();
 									await user1.GetToken();
-									leoProduct = await WSGaming.GetLEOProducts();
+									leoProduct = await WSGaming.GetLEOProducts(true);
 								}
 								break;
 							default:
@@ -57,7 +60,7 @@ namespace Data
 		/// Gets the product details.
 		/// </summary>
 		/// <returns>The product details.</returns>
-		public static async Task<LEOProductDetail> GetLEOProductDetails()
+		public static async Task<LEOProductDetail> GetLEOProductDetails(bool retried = false)
 		{
 			var user = UserLogs.GetLogData();
 			LEOProductDetail productDetail = new LEOProductDetail();
@@ -65,7 +68,6 @@ namespace Data
 			{
 				if (CrossConnectivity.Current.IsConnected)
 				{
-					var myHttpClient = new HttpClient(new ModernHttpClient.NativeMessageHandler());
 					var response = await myHttpClient.GetAsync(LEOMobileBankingHelper.Constants.AppWebUrl + "ai_get_product_details/" + user.MobileNumber + "/" + user.Token);
 
 					if (response.StatusCode == HttpStatusCode.OK)
@@ -80,9 +82,11 @@ namespace Data
 								break;
 							case StatusCode.EXPIRED:
 								{
+									if (retried)
+										throw new Exception(productDetail.Message);
 									LEOMobileBankingHelper.UserLoggedInState user1 = new LEOMobileBankingHelper.UserLoggedInState();
 									await user1.GetToken();
-									productDetail = await WSGaming.GetLEOProductDetails();
+									productDetail = await WSGaming.GetLEOProductDetails(true);
 								}
 								break;
 							default:
@@ -102,7 +106,7 @@ namespace Data
 		/// Gets the JORUNEY summary.
 		/// </summary>
 		/// <returns>The JORUNEY summary.</returns>
-		public static async Task<LEOSummary> GetJourneySummary()
+		public static async Task<LEOSummary> GetJourneySummary(bool retried = false)
 		{
 			UserLogs user = UserLogs.GetLogData();
 			LEOSummary leoSummary = new LEOSummary();
@@ -110,7 +114,6 @@ namespace Data
 			{
 				if (CrossConnectivity.Current.IsConnected)
 				{
-					var myHttpClient = new HttpClient(new ModernHttpClient.NativeMessageHandler());
 
 					var response = await myHttpClient.GetAsync(LEOMobileBankingHelper.Constants.AppWebUrl + "ai_get_my_journeys_summary/" + user.MobileNumber + "/" + user.Token);
 
@@ -126,9 +129,11 @@ namespace Data
 								break;
 							case StatusCode.EXPIRED:
 							{
+								if (retried)
+									throw new Exception(leoSummary.Message);
 								LEOMobileBankingHelper.UserLoggedInState user1 = new LEOMobileBankingHelper.UserLoggedInState();
 								await user1.GetToken();
-								leoSummary = await WSGaming.GetJourneySummary();
+								leoSummary = await WSGaming.GetJourneySummary(true);
 							}
 							break;
 							default:
@@ -148,13 +153,12 @@ namespace Data
 		/// Gets the JORUNEY summary from database.
 		/// </summary>
 		/// <returns>The JORUNEY summary from database.</returns>
-		public static async Task<LEOSummary> GetJourneySummaryFromDatabase()
+		public static async Task<LEOSummary> GetJourneySummaryFromDatabase(bool retried = false)
 		{
 			UserLogs user = UserLogs.GetLogData();
 			LEOSummary leoSummary = new LEOSummary();
 			if (CrossConnectivity.Current.IsConnected)
 			{
-				HttpClient myHttpClient = new HttpClient(new ModernHttpClient.NativeMessageHandler());
 				HttpResponseMessage response = await myHttpClient.GetAsync(LEOMobileBankingHelper.Constants.AppWebUrl + "ai_get_my_journeys_summary_from_database/" + user.MobileNumber + "/" + user.Token);
 				if (response.StatusCode == HttpStatusCode.OK)
 				{
@@ -168,9 +172,11 @@ namespace Data
 							break;
 						case StatusCode.EXPIRED:
 						{
+							if (retried)
+								throw new Exception(leoSummary.Message);
 							LEOMobileBankingHelper.UserLoggedInState user1 = new LEOMobileBankingHelper.UserLoggedInState();
 							await user1.GetToken();
-							leoSummary = await WSGaming.GetJourneySummaryFromDatabase();
+							leoSummary = await WSGaming.GetJourneySummaryFromDatabase(true);
 						}
 						break;
 						default:
@@ -181,7 +187,7 @@ namespace Data
 			return leoSummary;
 		}
 
-		public static async Task<MyTeamJourney> GetMyTeamJourney(string username = "")
+		public static async Task<MyTeamJourney> GetMyTeamJourney(string username = "", bool retried = false)
 		{
 			UserLogs user = UserLogs.GetLogData();
 			MyTeamJourney myTeam = new MyTeamJourney();
@@ -191,7 +197,6 @@ namespace Data
 				{
 					username = user.MobileNumber;
 				}
-				HttpClient myHttpClient = new HttpClient(new ModernHttpClient.NativeMessageHandler());
 				HttpResponseMessage response = await myHttpClient.GetAsync(LEOMobileBankingHelper.Constants.AppWebUrl + "ai_get_my_journeys_detail/" + user.MobileNumber + "/" + user.Token + "/" + username);
 				if (response.StatusCode == HttpStatusCode.OK)
 				{
@@ -205,9 +210,11 @@ namespace Data
 							break;
 						case StatusCode.EXPIRED:
 						{
+							if (retried)
+								throw new Exception(myTeam.Message);
 							LEOMobileBankingHelper.UserLoggedInState user1 = new LEOMobileBankingHelper.UserLoggedInState();
 							await user1.GetToken();
-							myTeam = await WSGaming.GetMyTeamJourney(username);
+							myTeam = await WSGaming.GetMyTeamJourney(username, true);
 						}
 						break;
 						default:
@@ -218,13 +225,12 @@ namespace Data
 			return myTeam;
 		}
 
-		public static async Task<ResponseStatus> SavePersonalMembership(string MemberShipType)
+		public static async Task<ResponseStatus> SavePersonalMembership(string MemberShipType, bool retried = false)
 		{
 			UserLogs user = UserLogs.GetLogData();
 			ResponseStatus responseStatus = new ResponseStatus();
 			if (CrossConnectivity.Current.IsConnected)
 			{
-				HttpClient myHttpClient = new HttpClient(new ModernHttpClient.NativeMessageHandler());
 				HttpResponseMessage response = await myHttpClient.GetAsync(LEOMobileBankingHelper.Constants.AppWebUrl + "ai_set_journey_membership_personal/" + user.MobileNumber + "/" + user.Token + "/" + MemberShipType);
 				if (response.StatusCode == HttpStatusCode.OK)
 				{
@@ -238,9 +244,11 @@ namespace Data
 							break;
 						case StatusCode.EXPIRED:
 						{
+							if (retried)
+								throw new Exception(responseStatus.Message);
 							LEOMobileBankingHelper.UserLoggedInState user1 = new LEOMobileBankingHelper.UserLoggedInState();
 							await user1.GetToken();
-							responseStatus = await WSGaming.SavePersonalMembership(MemberShipType);
+							responseStatus = await WSGaming.SavePersonalMembership(MemberShipType, true);
 						}
 						break;
 						default:
@@ -251,13 +259,12 @@ namespace Data
 			return responseStatus;
 		}
 
-		public static async Task<ResponseStatus> SaveMemberShipTeamRule(string TeamRule)
+		public static async Task<ResponseStatus> SaveMemberShipTeamRule(string TeamRule, bool retried = false)
 		{
 			UserLogs user = UserLogs.GetLogData();
 			ResponseStatus responseStatus = new ResponseStatus();
 			if (CrossConnectivity.Current.IsConnected)
 			{				
-				HttpClient myHttpClient = new HttpClient(new ModernHttpClient.NativeMessageHandler());
 				HttpResponseMessage response = await myHttpClient.GetAsync(LEOMobileBankingHelper.Constants.AppWebUrl + "ai_save_journey_team_membership_rule/" + user.MobileNumber + "/" + user.Token + "/" + TeamRule);
 				if (response.StatusCode == HttpStatusCode.OK)
 				{
@@ -271,9 +278,11 @@ namespace Data
 							break;
 						case StatusCode.EXPIRED:
 						{
+							if (retried)
+								throw new Exception(responseStatus.Message);
 							LEOMobileBankingHelper.UserLoggedInState user1 = new LEOMobileBankingHelper.UserLoggedInState();
 							await user1.GetToken();
-							responseStatus = await WSGaming.SaveMemberShipTeamRule(TeamRule);
+							responseStatus = await WSGaming.SaveMemberShipTeamRule(TeamRule, true);
 						}
 						break;
 						default:
@@ -290,7 +299,6 @@ namespace Data
 
 			if (CrossConnectivity.Current.IsConnected)
 			{
-				var myHttpClient = new HttpClient(new ModernHttpClient.NativeMessageHandler());
 				var response = await myHttpClient.GetAsync(LEOMobileBankingHelper.Constants.AppWebUrl + "ai_profile/" + log.MobileNumber + "/" + log.Token + "/" + "SELF");
 				if (response.StatusCode == HttpStatusCode.OK)
 				{
@@ -309,7 +317,6 @@ namespace Data
 			var log = UserLogs.GetLogData();
 			if (CrossConnectivity.Current.IsConnected)
 			{
-				var myHttpClient = new HttpClient(new ModernHttpClient.NativeMessageHandler());
 				var response = await myHttpClient.GetAsync(LEOMobileBankingHelper.Constants.AppWebUrl + "ai_profile/" + log.MobileNumber + "/" + log.Token + "/" + log.SelfProfile);
 				if (response.StatusCode == HttpStatusCode.OK)
 				{

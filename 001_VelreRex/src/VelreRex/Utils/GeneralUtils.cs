@@ -98,7 +98,7 @@ namespace Utils
         }
         public static async Task<UserInfo> UploadPicturesAsync(MediaFile imgFile, string uid)
         {
-            var content = new MultipartFormDataContent();
+            using var content = new MultipartFormDataContent();
 
             content.Add(new StreamContent(imgFile.GetStream()), "picture");
 
@@ -354,7 +354,7 @@ namespace Utils
             if (Device.RuntimePlatform == Device.Android)
             {
                 
-                var context = Android.App.Application.Context;
+                var context = Xamarin.Essentials.Platform.CurrentActivity;
 
                 var builder = new Android.App.AlertDialog.Builder(context);
                 builder.SetTitle(title);

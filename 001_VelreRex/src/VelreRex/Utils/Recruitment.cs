@@ -31,7 +31,7 @@ namespace Utils
         public static void CheckForDuplicates(List<Dictionary<string, string>> contacts)
         {
             var result = new List<Dictionary<string, string>>();
-            var dict = new HashSet<string>();
+            var dict = new HashSet<(string, string)>();
 
             for(int i = 0; i < contacts.Count; i++)
             {
@@ -40,10 +40,9 @@ namespace Utils
                 if (contactInfo.ContainsKey("company_name"))
                     contactInfo["first_name"] = contactInfo["company_name"];
 
-                if (!dict.Contains(contactInfo["first_name"]) || !dict.Contains(contactInfo["email"]))
+                if (!dict.Contains((contactInfo["first_name"], contactInfo["email"])))
                 {
-                    dict.Add(contactInfo["first_name"]);
-                    dict.Add(contactInfo["email"]);
+                    dict.Add((contactInfo["first_name"], contactInfo["email"]));
                     result.Add(contactInfo);
                 }
             }

@@ -22,7 +22,9 @@ namespace VelreRex
             {
                 _server_uri = value;
                 var setting = Database.Table<global::Models.Setting>().FirstOrDefault(s => s.Key == "server_ip");
-                if (setting != null && string.IsNullOrEmpty(setting.Value))
+                if (setting == null)
+                    Database.Insert(new Setting { Key = "server_ip", Value = _server_uri });
+                else
                 {
                     setting.Value = _server_uri;
                     Database.Update(setting);
@@ -44,7 +46,9 @@ namespace VelreRex
             {
                 _userAccessToken = value;
                 var setting = Database.Table<global::Models.Setting>().FirstOrDefault(s => s.Key == "access_token");
-                if (setting != null && string.IsNullOrEmpty(setting.Value))
+                if (setting == null)
+                    Database.Insert(new Setting { Key = "access_token", Value = _userAccessToken });
+                else
                 {
                     setting.Value = _userAccessToken;
                     Database.Update(setting);
@@ -60,7 +64,9 @@ namespace VelreRex
             {
                 _curLangCode = value;
                 var setting = Database.Table<global::Models.Setting>().FirstOrDefault(s => s.Key == "system_lang");
-                if (setting != null && string.IsNullOrEmpty(setting.Value))
+                if (setting == null)
+                    Database.Insert(new Setting { Key = "system_lang", Value = _curLangCode });
+                else
                 {
                     setting.Value = _curLangCode;
                     Database.Update(setting);
@@ -85,6 +91,11 @@ namespace VelreRex
                         };
                         Database.Insert(setting);
                     }
+                    else
+                    {
+                        setting.Value = _timerMinutes.ToString();
+                        Database.Update(setting);
+                    }
                 }
             }
         }
@@ -106,6 +117,11 @@ namespace VelreRex
                             Value = _cacheValidity.ToString()
                         };
                         Database.Insert(setting);
+                    }
+                    else
+                    {
+                        setting.Value = _cacheValidity.ToString();
+                        Database.Update(setting);
                     }
                 }
             }
@@ -297,6 +313,7 @@ namespace VelreRex
                         Key = "profile_pic",
                         Value = _user.ProfilePic == "null" ? "" : _user.ProfilePic
                     });
+                    CheckUserProfilePic();
                     Database.Insert(new Setting
                     {
                         Key = "system_lang",
@@ -371,7 +388,7 @@ namespace VelreRex
             {
                 if (Application.Current.MainPage is MainPage)
                     await ((MainPage)Application.Current.MainPage).Detail.Navigation.PopToRootAsync();
-                if (Application.Current.MainPage.Navigation.NavigationStack.Count > 1)
+                if (Application.Current.MainPage.Navigation.ModalStack.Count > 0)
                     await Application.Current.MainPage.Navigation.PopModalAsync();
             });
             MainPage = new SplashPage();
@@ -447,7 +464,7 @@ namespace VelreRex
         private static void CheckUserProfilePic()
         {
             var user = App.Database.Table<Setting>().Where(s => s.Key == "profile_pic").FirstOrDefault();
-            if (user == null)
+            if (user == null || user.Value == "")
                 return;
             var fileId = user.Value.Replace(GlobalConstants.Resourceurl, "");
             var resourceUrl = GlobalConstants.Resourceurl + fileId;

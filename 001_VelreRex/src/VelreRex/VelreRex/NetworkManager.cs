@@ -43,7 +43,7 @@ namespace VelreRex
                 Contact_id = (int)c["contact_id"],
                 ContactName = (string)c["name"],
                 Given_name = ((string)c["name"]).Split(' ')[0],
-                MobileNumber = c["phone_numbers"].Values<string>().First(),
+                MobileNumber = c["phone_numbers"].Values<string>().FirstOrDefault(),
                 PhoneNumbersText = string.Join(",", c["phone_numbers"].Values<string>()),
                 IsSkipped = (bool)c["is_skipped"],
                 IsInvited = (int)c["status"] != (int)Contact_Invitation_Status.NotInvited,
@@ -65,7 +65,7 @@ namespace VelreRex
         async Task<ContactResult> ContactRequest(string route, object body)
         {
             var response = await ServerRequest.Send(route, body);
-            var result = JsonConvert.DeserializeObject<ContactResult>(await response.Content.ReadAsStringAsync());
+            var result = JsonConvert.DeserializeObject<ContactResult>(await response.Content.ReadAsStringAsync()) ?? new ContactResult();
             result.IsSuccessful = response.IsSuccessStatusCode;
             return result;
         }

@@ -18,11 +18,11 @@ namespace VelreRex
 
         private async void verify(object sender, EventArgs e)
         {
-            if(this.char_1.Text == null){this.char_1.Focus(); return;}
-            if(this.char_2.Text == null){this.char_2.Focus(); return;}
-            if(this.char_3.Text == null){this.char_3.Focus(); return;}
-            if(this.char_4.Text == null){this.char_4.Focus(); return;}
-            if(this.char_5.Text == null){this.char_5.Focus(); return;}
+            if(string.IsNullOrEmpty(this.char_1.Text)){this.char_1.Focus(); return;}
+            if(string.IsNullOrEmpty(this.char_2.Text)){this.char_2.Focus(); return;}
+            if(string.IsNullOrEmpty(this.char_3.Text)){this.char_3.Focus(); return;}
+            if(string.IsNullOrEmpty(this.char_4.Text)){this.char_4.Focus(); return;}
+            if(string.IsNullOrEmpty(this.char_5.Text)){this.char_5.Focus(); return;}
 
             var hud = DependencyService.Get<Models.IHud>();
             hud.Show("Verifiying code...");
@@ -93,7 +93,7 @@ namespace VelreRex
         {
             Device.BeginInvokeOnMainThread(async() => 
             {
-                if(this.char_5 != null){
+                if(this.char_5.Text != null){
                     this.verify(this, null);
                 }           
             });

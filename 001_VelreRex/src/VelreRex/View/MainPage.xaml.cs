@@ -37,7 +37,8 @@ namespace VelreRex
                     this.hud.Show("Getting available plans...");
                     var json = await LEOServices.availablePlans();
                     var availablePlansJSON = (ResponseStatus)JsonConvert.DeserializeObject(json, typeof(ResponseStatus));
-                    await LeoDB.availablePlans(availablePlansJSON.return_result.ToString());
+                    if (availablePlansJSON?.return_result != null)
+                        await LeoDB.availablePlans(availablePlansJSON.return_result.ToString());
                     this.hud.Dismiss();
 
                     displayPage = new AvailablePlans();
@@ -46,7 +47,7 @@ namespace VelreRex
                     this.hud.Show("Getting product information...");
                     var response = await webServices.getProductAsync() as LEOProducts;
                     this.hud.Dismiss();
-                    if(response.isUserExist == false){ return; };
+                    if(response == null || response.isUserExist == false){ return; };
 
                     this.hud.Show("Getting riders...");
                     var riders = await webServices.getRidersList();
@@ -116,7 +117,7 @@ namespace VelreRex
                     if(userInfo != null){
                         displayPage = new ProfileDetail(userInfo);
                     }else{
-                        await webServices.getUserProfile();
+                        userInfo = await webServices.getUserProfile();
                         displayPage = new ProfileDetail(userInfo);
                     }
                     this.hud.Dismiss();

@@ -63,6 +63,8 @@ namespace VelreRex
                         await this.Navigation.PushAsync(new InitializePage());
                         hud.Dismiss();
                     });
+                }else{
+                    await this.Navigation.PushAsync(new InitializePage());
                 }
             }else{
                 await this.Navigation.PushAsync(new LoginPage());

@@ -25,25 +25,30 @@ namespace Models
         [PrimaryKey, AutoIncrement]
         public int ID
         {
+            get { return id; }
             set { id = value; }
         }
         public string AppName
         {
+            get { return appName; }
             set { appName = value; }
 
         }
         public string Verion
         {
+            get { return verion; }
             set { verion = value; }
 
         }
         public DateTime InstallDate
         {
+            get { return installDate; }
             set { installDate = value; }
 
         }
         public string BuildDate
         {
+            get { return buildDate; }
             set { buildDate = value; }
 
         }

@@ -27,20 +27,24 @@ namespace Models
         [AutoIncrement, PrimaryKey]
         public int ID
         {
+            get { return id; }
             set { id = value; }
         }
         public string ContactToken
         {
+            get { return contactToken; }
             set { contactToken = value; }
 
         }
         public int TokenResponse
         {
+            get { return tokenResponse; }
             set { tokenResponse = value; }
 
         }
         public DateTime ContactTokenDtTime
         {
+            get { return contactTokenDtTime; }
             set { contactTokenDtTime = value; }
 
         }

@@ -159,7 +159,7 @@ namespace VelreRex
 				wrapper.Children.Add(flagImgObj);
 				wrapper.Children.Add(label);
 
-				countryPicker.Content = wrapper;
+				countryPicker.Content = temp;
 			}
 			catch 
 			{
@@ -275,7 +275,7 @@ namespace VelreRex
 				return;
 			}
 			string text = e.NewTextValue;
-			if (text.Length >= 3)
+			if (text?.Length >= 3)
 			{
 				GetUserContactByQuery(text);
 			}
@@ -614,6 +614,15 @@ namespace VelreRex
 					break;
 			}
 
+			switch (this.inviteTabStack.Opacity)
+			{
+				case 1:
+					UpdateInviteTabContacts();
+					break;
+				case .5:
+					break;
+			}
+
 			switch (this.followUpTabStack.Opacity)
 			{
 				case 1:
@@ -716,6 +725,12 @@ namespace VelreRex
 			followUpTabStack.Opacity = .5;
 			joinedTabStack.Opacity = .5;
 			ignoredTabStack.Opacity = .5;
+			new_tab_list.IsVisible = false;
+			leo_tab_list.IsVisible = false;
+			invite_tab_list.IsVisible = false;
+			follow_up_tab_list.IsVisible = false;
+			joined_tab_list.IsVisible = false;
+			ignore_tab_list.IsVisible = false;
 
 	
 			switch (Helpers.Settings.LoadDataSyncContacts.properties.MOVED_TO)
@@ -747,6 +762,7 @@ namespace VelreRex
 					invite_tab_list.TranslationY = 50;
 					invite_tab_list.FadeTo(1);
 					invite_tab_list.TranslateTo(0, 0);
+					UpdateInviteTabContacts();
 					break;
 				case "3":
 					followUpTabStack.Opacity = 1;
@@ -821,6 +837,15 @@ namespace VelreRex
 			{
 				case 1:
 					UpdateLeoTabContacts();
+					break;
+				case .5:
+					break;
+			}
+
+			switch (this.inviteTabStack.Opacity)
+			{
+				case 1:
+					UpdateInviteTabContacts();
 					break;
 				case .5:
 					break;

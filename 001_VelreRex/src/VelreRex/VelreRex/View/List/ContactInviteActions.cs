@@ -25,10 +25,10 @@ namespace VelreRex
             {
                 hud.Show();
                 var response = await NetworkManager.Instance.DeleteRejectedContact(contactRem.Contact_id);
-                App.Database.Delete(contactRem);
                 hud.Dismiss();
                 if (response.IsSuccessful)
                 {
+                    App.Database.Delete(contactRem);
                     if (Device.RuntimePlatform == Device.Android)
                     {
 
