@@ -122,7 +122,7 @@ namespace VelreRex
 				System.IO.MemoryStream sprTemp = new System.IO.MemoryStream(iconBytes);
 				AESRenderer img = new AESRenderer();
 				Stream stream = typeof(App).GetTypeInfo().Assembly.GetManifestResourceStream("VelreRex.css_key");
-				StreamReader reader = new StreamReader(stream);
+				using StreamReader reader = new StreamReader(stream);
 				String css_key = reader.ReadToEnd();
 				img.isBlur = false;
 				img.blurRadius = 0;
@@ -907,7 +907,9 @@ namespace VelreRex
 
 		void UpdateCountryList()
 		{
-			countryList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<Country>>(new StreamReader(typeof(App).GetTypeInfo().Assembly.GetManifestResourceStream("VelreRex.countries.json")).ReadToEnd());
+			if (countryList == null)
+				using (var reader = new StreamReader(typeof(App).GetTypeInfo().Assembly.GetManifestResourceStream("VelreRex.countries.json")))
+					countryList = Newtonsoft.Json.JsonConvert.DeserializeObject<List<Country>>(reader.ReadToEnd());
 			countryPicker.ItemsSource = countryList.ToList();
 		}
 
