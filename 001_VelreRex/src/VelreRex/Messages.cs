@@ -111,10 +111,10 @@ namespace VelreRex.Messages
 
     public class MoveMessage
     {
-        private bool _isMoveItem;
+        private bool _isCompleted;
         public bool isCompleted
         {
-            set { _isMoveItem = value; }
+            set { _isCompleted = value; }
         }
 
         private string _isRedirecting;

@@ -112,18 +112,18 @@ namespace Utils
 
             return JsonConvert.DeserializeObject<UserInfo>(jsonString);
         }
-        public static async void DownloadFile(string url, string username, string type, string extension, string brand, string textS,bool Nv = true)
+        public static async void DownloadFile(string url, string username, string type, string extension, string brand, string textToShare,bool Nv = true)
         {
             if (Device.RuntimePlatform == Device.iOS)
             {
-                var smadessagel = new DownloadMessage();
-                smadessagel.Url = url;
-                smadessagel.TextToShare = textS;
-                smadessagel.Nv = false;
-                smadessagel.JPEGFilename = (username + "_" + AppParameters.CurrentLanguage.ToString() + "_" + "QR").ToLower() + extension;
-                smadessagel.Brand = brand;
+                var downloadMessage = new DownloadMessage();
+                downloadMessage.Url = url;
+                downloadMessage.TextToShare = textToShare;
+                downloadMessage.Nv = false;
+                downloadMessage.JPEGFilename = (username + "_" + AppParameters.CurrentLanguage.ToString() + "_" + "QR").ToLower() + extension;
+                downloadMessage.Brand = brand;
 
-                MessagingCenter.Send(smadessagel, "Download");
+                MessagingCenter.Send(downloadMessage, "Download");
                 Action Remember, forgot;
 
 

@@ -364,7 +364,7 @@ namespace VelreRex
         public static List<string> inCompDownloadItem = new List<string>();
         public static bool isLoading;
         public static bool requiredContact;
-        public static class xamavrin
+        public static class Texts
         {
             public const string Error = "Error";
             public const string PlanPotentialTitle = "Plan Potential";
@@ -374,8 +374,8 @@ namespace VelreRex
 			InitializeComponent();
             MessagingCenter.Subscribe<DownloadFinishedMessage>(this, GlobalConstants.DownloadFinished, message =>
             {
-                var user = Database.Table<Setting>().Where(s => s.Key == "profile_pic").FirstOrDefault();
-                if (user != null && user.Value == GlobalConstants.Resourceurl + message.item_id)
+                var profilePicSetting = Database.Table<Setting>().Where(s => s.Key == "profile_pic").FirstOrDefault();
+                if (profilePicSetting != null && profilePicSetting.Value == GlobalConstants.Resourceurl + message.item_id)
                 {
                     DependencyService.Get<ILocationService>().SetUserImage(message.FilePath);
                 }
@@ -463,10 +463,10 @@ namespace VelreRex
 
         private static void CheckUserProfilePic()
         {
-            var user = App.Database.Table<Setting>().Where(s => s.Key == "profile_pic").FirstOrDefault();
-            if (user == null || user.Value == "")
+            var profilePicSetting = App.Database.Table<Setting>().Where(s => s.Key == "profile_pic").FirstOrDefault();
+            if (profilePicSetting == null || profilePicSetting.Value == "")
                 return;
-            var fileId = user.Value.Replace(GlobalConstants.Resourceurl, "");
+            var fileId = profilePicSetting.Value.Replace(GlobalConstants.Resourceurl, "");
             var resourceUrl = GlobalConstants.Resourceurl + fileId;
             var resource = App.Database.Table<ResourceFile>().Where(r => r.FileId == fileId
             && r.ResourceUrl == resourceUrl).FirstOrDefault();

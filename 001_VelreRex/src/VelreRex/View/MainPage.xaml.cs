@@ -25,7 +25,7 @@ namespace VelreRex
         {
             this.hud = DependencyService.Get<IHud>();
             Page displayPage = null;
-            switch (menu.GenreID)
+            switch (menu.PageId)
             {
                 case 0:
                     displayPage = new Profilepageii();
@@ -52,15 +52,15 @@ namespace VelreRex
                     this.hud.Show("Getting riders...");
                     var riders = await webServices.getRidersList();
                     this.hud.Dismiss();
-                    if(riders.message == App.xamavrin.Error){
+                    if(riders.message == App.Texts.Error){
                         displayPage = new PlanPotential(35){
                             BackgroundImage = (ImageSource)"plan_frame.png",
-                            title = App.xamavrin.PlanPotentialTitle
+                            title = App.Texts.PlanPotentialTitle
                         };
                     }else{
                         displayPage = new PlanPotential(35){
                             BackgroundImage = (ImageSource)"plan_frame4.png",
-                            title = App.xamavrin.PlanPotentialTitle
+                            title = App.Texts.PlanPotentialTitle
                         };
                     }
                 break;

@@ -2,7 +2,7 @@ namespace VelreRex.ViewModels
 {
     public class MenuPageItem
     {
-        public int GenreID { get; set; }
+        public int PageId { get; set; }
 
         public string Title { get; set; }
     }

@@ -58,9 +58,9 @@ namespace VelreRex
         }
         async void DisplayNoification()
         {
-            foreach (var cPhone in contacts)
+            foreach (var contact in contacts)
             {
-                App.Database.Update(cPhone);
+                App.Database.Update(contact);
             }
          
             await Task.Delay(100);
