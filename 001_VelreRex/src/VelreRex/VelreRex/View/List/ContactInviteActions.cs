@@ -56,7 +56,7 @@ namespace VelreRex
                                     {
                                         access_token = userDetail.TokenID,
                                         contact_id = contactRem.Contact_id,
-                                        status = 1,
+                                        status = (int)Contact_Invitation_Status.Invited,
                                         retry_count = contactRem.InvitationCount
                                     };
                                     var result = await NetworkManager.Instance.ChangeRemoteContactStatus(request);
