@@ -306,7 +306,7 @@ namespace Utils
 
             }
             config.SetCancel(); // will add the Cancel button, localized ;-)
-            var sheetResult = UserDialogs.Instance.ActionSheet(config);
+            UserDialogs.Instance.ActionSheet(config);
         }
 
         public static void AddCountryIfNotExist(GiftCodeCountry c)

@@ -481,8 +481,7 @@ namespace VelreRex
                 };
                 App.Database.Insert(resource);
             }
-            var processed = false;
-            VelreRex.GlobalConstants.DownloadFile(resource, out processed);
+            GlobalConstants.DownloadFile(resource, out _);
         }
         public static void SetUserCulture(string code)
         {

@@ -188,8 +188,7 @@ namespace VelreRex
                         NP.BarBackgroundColor = (Color)App.Current.Resources["FullTransparent"];
                         NP.BarTextColor = (Color)App.Current.Resources["BlackText"];
                         NP.Title = "Error";
-                        Page PageToPush = NP;
-                        await this.Navigation.PushModalAsync(PageToPush);
+                        await this.Navigation.PushModalAsync(NP);
                     }else{
                         displayPage = new FileClaim();
                     }
@@ -206,8 +205,7 @@ namespace VelreRex
                         NP.BarBackgroundColor = (Color)App.Current.Resources["FullTransparent"];
                         NP.BarTextColor = (Color)App.Current.Resources["BlackText"];
                         NP.Title = "Error";
-                        Page PageToPush = NP;
-                        await this.Navigation.PushModalAsync(PageToPush);
+                        await this.Navigation.PushModalAsync(NP);
                     }else{
                         displayPage = new PriorityNumber(claimStatus);
                     }

@@ -85,12 +85,11 @@ namespace VelreRex
                 hud.Show("Initializing...");
                 Device.BeginInvokeOnMainThread(async() =>
                 {
-                    string result = await DependencyService.Get<IJavaPage>().checkFunction(null, button.Id, null);
+                    await DependencyService.Get<IJavaPage>().checkFunction(null, button.Id, null);
                     hud.Dismiss();
                 });
 			}else{
-				LeoButton btn = (LeoButton)sender;
-				var url = new Uri(btn.CommandParameter.ToString());
+				var url = new Uri(button.CommandParameter.ToString());
 				Device.OpenUri(url);
 			}
         }
@@ -101,7 +100,7 @@ namespace VelreRex
             hud.Show("Initializing...");
             Device.BeginInvokeOnMainThread(async() =>
             {
-                string result = await DependencyService.Get<IJavaPage>().checkFunction(null, "9", null);
+                await DependencyService.Get<IJavaPage>().checkFunction(null, "9", null);
                 hud.Dismiss();
             });
         }

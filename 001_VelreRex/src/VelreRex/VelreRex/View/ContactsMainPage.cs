@@ -119,14 +119,13 @@ namespace VelreRex
 				String code = "";
 				
 				byte[] iconBytes = countryObj.icon;
-				System.IO.MemoryStream sprTemp = new System.IO.MemoryStream(iconBytes);
 				AESRenderer img = new AESRenderer();
 				Stream stream = typeof(App).GetTypeInfo().Assembly.GetManifestResourceStream("VelreRex.css_key");
 				using StreamReader reader = new StreamReader(stream);
 				String css_key = reader.ReadToEnd();
 				img.isBlur = false;
 				img.blurRadius = 0;
-				img.Image = ImageSource.FromStream(() => img.HexToStream(AESEncryptionHelper.Decrypt(sprTemp.ToArray(), css_key)));
+				img.Image = ImageSource.FromStream(() => img.HexToStream(AESEncryptionHelper.Decrypt(iconBytes, css_key)));
 
 				code = "+"+countryObj.CountryCode;
 				
@@ -706,16 +705,10 @@ namespace VelreRex
 			
 			MessagingCenter.Send<Object, LoadMessage>(this, "GetAfterSync", null);
 			
-			UserContacts ctxt = new UserContacts
-			{
-				properties = new UserProperty()
-			};
-
 			String parseContact = Helpers.Settings.GeneralSettings;
 			if (parseContact != "")
 			{
-				ctxt = Newtonsoft.Json.JsonConvert.DeserializeObject<UserContacts>(parseContact);
-				Helpers.Settings.LoadDataSyncContacts = ctxt;
+				Helpers.Settings.LoadDataSyncContacts = Newtonsoft.Json.JsonConvert.DeserializeObject<UserContacts>(parseContact);
 				EncryptDecryptService _aesEncryption = new EncryptDecryptService();
 				Helpers.Settings.LoadDataSyncContacts.DecryptContactsData(_aesEncryption);
 			}
@@ -804,16 +797,10 @@ namespace VelreRex
 			MessagingCenter.Send<Object, LoadMessage>(this, "LoadTotalContactsCount", null);
 			MessagingCenter.Send<Object, LoadMessage>(this, "GetAfterSync", null);
 
-			UserContacts ctxt = new UserContacts
-			{
-				properties = new UserProperty()
-			};
-
 			String parseContact = Helpers.Settings.GeneralSettings;
 			if (parseContact != "")
 			{
-				ctxt = Newtonsoft.Json.JsonConvert.DeserializeObject<UserContacts>(parseContact);
-				Helpers.Settings.LoadDataSyncContacts = ctxt;
+				Helpers.Settings.LoadDataSyncContacts = Newtonsoft.Json.JsonConvert.DeserializeObject<UserContacts>(parseContact);
 
 				EncryptDecryptService _aesEncryption = new EncryptDecryptService();
 

@@ -62,9 +62,8 @@ namespace VelreRex
             
             Device.BeginInvokeOnMainThread(async () =>
             {
-                var myTeaJourney = await RestService.getMyTeamJourney();
-                MyLeoJourney = myTeaJourney;
-                var LEOSideInfo = await RestService.GetLEOSide(System.Convert.ToString(MyLeoJourney.MyLEOSide.LEOSideId), System.Convert.ToString(teamLevel.Level));
+                MyLeoJourney = await RestService.getMyTeamJourney();
+                var LEOSideInfo = await RestService.GetLEOSide(MyLeoJourney.MyLEOSide.LEOSideId, System.Convert.ToString(teamLevel.Level));
                 teamMember = LEOSideInfo;
 
                 var imgHandler = new UriImageSource
@@ -79,7 +78,7 @@ namespace VelreRex
 
                 currentLevel = teamLevel;
 
-                var teamRevenue = teamLevel.AGV * teamLevel.Side * (int)teamLevel.Level;
+                var teamRevenue = teamLevel.AGV * teamLevel.Side * teamLevel.Level;
 
                 leoSideId = teamLevel.LEOSideId;
                 sideCount = teamLevel.Side.ToString();
